@@ -11,7 +11,7 @@ namespace PriveNor
         {
             switch ((Red)index)
             {
-                case Red.Prironor:
+                case Red.Datafast:
                     return "1";
                 case Red.Medianet:
                     return "2";

@@ -231,13 +231,13 @@ namespace PriveNor
             {
                 // The fixed part ends at 423 (expiry date at 419 plus 4). Only this field's width
                 // depends on the hash setting.
-                case (int)LANConfig.Sha.Sha1:
+                case (int)LANConfig.ESHA.NoSha:
                     lenCriptogTarjHabiente = 40;
                     break;
-                case (int)LANConfig.Sha.Sha256:
+                case (int)LANConfig.ESHA.SHA1:
                     lenCriptogTarjHabiente = 40;
                     break;
-                case (int)LANConfig.Sha.Sha512:
+                case (int)LANConfig.ESHA.SHA2:
                     lenCriptogTarjHabiente = 64;
                     break;
             }

@@ -14,7 +14,7 @@ namespace RenraLia
         private ServiciosRGClient p_ServicioRG = null;
         public PriveNor.LANConfig cfg;
         public PriveNor.RespuestaProcesoConfigPinPad RespLan;
-        private readonly string CurrentDirectory = System.Reflection.Assembly.GetExecutingAssembly().Location.Substring(0, System.Reflection.Assembly.GetExecutingAssembly().Location.LastIndexOf('\\'));
+        private readonly string CurrentDirectory = System.Reflection.Assembly.GetExecutingAssembly().Location.Substring(0, System.Reflection.Assembly.GetExecutingAssembly().Location.LastIndexOf(Path.DirectorySeparatorChar));
         private readonly ClsRgDbConn.RgDbConn FuncionesRG = new ClsRgDbConn.RgDbConn();
         private static RgFunciones instance;
         //Datos de Enviroment
@@ -128,7 +128,7 @@ namespace RenraLia
 
         public object LeerRangoBines(string iEstacion, ref string pRespuesta)
         {
-            ListarBines[] rConjuntoBines = p_ServicioRG.LeerBines(iEstacion, out pRespuesta);
+            ListarBines[] rConjuntoBines = p_ServicioRG.LeerBines(iEstacion, ref pRespuesta);
             return rConjuntoBines;
         }
 
@@ -153,7 +153,7 @@ namespace RenraLia
             }
             else
             {
-                pRespuesta = p_ServicioRG.LeerEmpresa(iEstacion, iRuc, out iRazonSocial, out iDireccion, out iTelefono, out iProcesadorTC, out iLogEmpresa, out iLicencia, out iCodigoRed);
+                pRespuesta = p_ServicioRG.LeerEmpresa(iEstacion, iRuc, ref iRazonSocial, ref iDireccion, ref iTelefono, ref iProcesadorTC, ref iLogEmpresa, ref iLicencia, ref iCodigoRed);
                 return pRespuesta;
             }
         }
@@ -189,7 +189,7 @@ namespace RenraLia
 
         public object LeerRedesEmpresa(string iEstacion, string iRuc, int iRed, ref string pRespuesta)
         {
-            RedesEmpresa[] iConjuntoRedesEmpresa = p_ServicioRG.LeerRedesEmpresa(iEstacion, iRuc, iRed, out pRespuesta);
+            RedesEmpresa[] iConjuntoRedesEmpresa = p_ServicioRG.LeerRedesEmpresa(iEstacion, iRuc, iRed, ref pRespuesta);
             return iConjuntoRedesEmpresa;
         }
         public string GrabarRedesEmpresa(string iEstacion, int iRed, string iRuc, string iIpHostP, int iPHostP, string iIpHostS, int iPHostS, int iCodigoAsignado, string iRutaC)
@@ -223,12 +223,12 @@ namespace RenraLia
 
         public string LeerRucEstacion(string iEstacion, ref string iRuc)
         {
-            pRespuesta = p_ServicioRG.LeerRucEstacion(iEstacion, out iRuc);
+            pRespuesta = p_ServicioRG.LeerRucEstacion(iEstacion, ref iRuc);
             return pRespuesta;
         }
         public void GrabarLog(string Datos)
         {
-            pEstado = FuncionesRG.LeerConfigAplicacion(Path.GetFullPath(@".\Neptuno.Central.exe.config"), "APP", "DravetroRutaLog", out pRutaLog);
+            pEstado = FuncionesRG.LeerConfigAplicacion(Path.GetFullPath(@".\Neptuno.Central.exe.config"), "APP", "DravetroRutaLog", ref pRutaLog);
             string pFecha = System.DateTime.Now.ToString("yyyyMMdd") + ".TXT";
 
             string targetPath = pRutaLog;
@@ -261,7 +261,7 @@ namespace RenraLia
         }
         public void GrabarLog(string Datos, string NombreArchivo)
         {
-            pEstado = FuncionesRG.LeerConfigAplicacion(Path.GetFullPath(@".\Neptuno.Central.exe.config"), "APP", "DravetroRutaLog", out pRutaLog);
+            pEstado = FuncionesRG.LeerConfigAplicacion(Path.GetFullPath(@".\Neptuno.Central.exe.config"), "APP", "DravetroRutaLog", ref pRutaLog);
             string pFecha = NombreArchivo;
             string targetPath = pRutaLog;
             if (System.IO.Directory.Exists(targetPath) == false)
@@ -294,7 +294,7 @@ namespace RenraLia
         }
         public void GrabarLog(string Llave, string Datos, string NombreArchivo)
         {
-            pEstado = FuncionesRG.LeerConfigAplicacion(Path.GetFullPath(@".\Neptuno.Central.exe.config"), "APP", Llave, out pRutaLog);
+            pEstado = FuncionesRG.LeerConfigAplicacion(Path.GetFullPath(@".\Neptuno.Central.exe.config"), "APP", Llave, ref pRutaLog);
             string pFecha = NombreArchivo;
             string targetPath = pRutaLog;
             if (System.IO.Directory.Exists(targetPath) == false)
@@ -332,7 +332,7 @@ namespace RenraLia
         public void ProcesarTrx(string NombreArchivo)
         {
             string NombreArchivoBackup = NombreArchivo;
-            pEstado = FuncionesRG.LeerConfigAplicacion(Path.GetFullPath(@".\Neptuno.Central.exe.config"), "APP", "DravetroRutaDUMP", out pRutaLog);
+            pEstado = FuncionesRG.LeerConfigAplicacion(Path.GetFullPath(@".\Neptuno.Central.exe.config"), "APP", "DravetroRutaDUMP", ref pRutaLog);
             //Buscar Archivo en Directorio obtenido
             string NombreArchivoBackup2 = "DUMPTRX.TMP";
             string targetPath = pRutaLog;
@@ -382,11 +382,11 @@ namespace RenraLia
         {
             if (Version2)
             {
-                pRespuesta = p_ServicioRG.LeerEstacionV2(iEstacion, out pRuc, out pIpEstacion, out pPinpadIP, out pPinpadSN, out pPinpadGW, out pPuertoPinpad, out pTimeoutPinpad, out pParamPinpad, out pLogEstacion, out pPuertoPP, out pVersionPP, out pVersionEnc);
+                pRespuesta = p_ServicioRG.LeerEstacionV2(iEstacion, ref pRuc, ref pIpEstacion, ref pPinpadIP, ref pPinpadSN, ref pPinpadGW, ref pPuertoPinpad, ref pTimeoutPinpad, ref pParamPinpad, ref pLogEstacion, ref pPuertoPP, ref pVersionPP, ref pVersionEnc);
             }
             else
             {
-                pRespuesta = p_ServicioRG.LeerEstacion(iEstacion, out pRuc, out pIpEstacion, out pPinpadIP, out pPinpadSN, out pPinpadGW, out pPuertoPinpad, out pTimeoutPinpad, out pParamPinpad, out pLogEstacion);
+                pRespuesta = p_ServicioRG.LeerEstacion(iEstacion, ref pRuc, ref pIpEstacion, ref pPinpadIP, ref pPinpadSN, ref pPinpadGW, ref pPuertoPinpad, ref pTimeoutPinpad, ref pParamPinpad, ref pLogEstacion);
             }
             pTimeoutPinpad *= 1000;
             return pRespuesta;
@@ -407,11 +407,11 @@ namespace RenraLia
         {
             if (Version2)
             {
-                pRespuesta = p_ServicioRG.LeerEstacionV2(iEstacion, out pRuc, out pIpEstacion, out pPinpadIP, out pPinpadSN, out pPinpadGW, out pPuertoPinpad, out pTimeoutPinpad, out pParamPinpad, out pLogEstacion, out pPuertoPP, out pVersionPP, out pVersionEnc);
+                pRespuesta = p_ServicioRG.LeerEstacionV2(iEstacion, ref pRuc, ref pIpEstacion, ref pPinpadIP, ref pPinpadSN, ref pPinpadGW, ref pPuertoPinpad, ref pTimeoutPinpad, ref pParamPinpad, ref pLogEstacion, ref pPuertoPP, ref pVersionPP, ref pVersionEnc);
             }
             else
             {
-                pRespuesta = p_ServicioRG.LeerEstacion(iEstacion, out pRuc, out pIpEstacion, out pPinpadIP, out pPinpadSN, out pPinpadGW, out pPuertoPinpad, out pTimeoutPinpad, out pParamPinpad, out pLogEstacion);
+                pRespuesta = p_ServicioRG.LeerEstacion(iEstacion, ref pRuc, ref pIpEstacion, ref pPinpadIP, ref pPinpadSN, ref pPinpadGW, ref pPuertoPinpad, ref pTimeoutPinpad, ref pParamPinpad, ref pLogEstacion);
                 pPuertoPP = 0;
                 pVersionPP = 0;
                 pVersionEnc = 0;
@@ -470,13 +470,13 @@ namespace RenraLia
 
         public object LeerRedesEstacion(string iEstacion, string iRuc, ref string pRespuesta)
         {
-            RedesEstacion[] iConjuntoRedesEstacion = p_ServicioRG.LeerRedesEstacion(iEstacion, iRuc, out pRespuesta);
+            RedesEstacion[] iConjuntoRedesEstacion = p_ServicioRG.LeerRedesEstacion(iEstacion, iRuc, ref pRespuesta);
             return iConjuntoRedesEstacion;
         }
 
         public string LeerParametrosEstacion(string iEstacion, string iRuc, int iRed, ref int iCodigoAsignado, ref string iRutaCaptura)
         {
-            return p_ServicioRG.LeerParametrosEstacion(iEstacion, iRuc, iRed, out iCodigoAsignado, out iRutaCaptura);
+            return p_ServicioRG.LeerParametrosEstacion(iEstacion, iRuc, iRed, ref iCodigoAsignado, ref iRutaCaptura);
         }
 
         public string GrabarRedesEstacion(string iEstacion, int iRed, string iRuc, string iMid, string iTid, int iLote, int iSecuencia)
@@ -541,7 +541,7 @@ namespace RenraLia
         {
             pRuc = iRuc;
             pOperacion = "R";
-            pRespuesta = p_ServicioRG.LeerConfiguracion(pOperacion, pEstacion, pRuc, out pEmpresa, out pLicenciaEnc, out pLog);
+            pRespuesta = p_ServicioRG.LeerConfiguracion(pOperacion, pEstacion, pRuc, ref pEmpresa, ref pLicenciaEnc, ref pLog);
             return pRespuesta;
         }
         private string ValidarLicencia()
@@ -566,7 +566,7 @@ namespace RenraLia
         {
             //armar ruta
             string name = System.Net.Dns.GetHostName();
-            pEstado = FuncionesRG.LeerConfigAplicacion(Path.GetFullPath(@".\Neptuno.Central.exe.config"), "APP", "DravetroRutaBines", out pRutaLog);
+            pEstado = FuncionesRG.LeerConfigAplicacion(Path.GetFullPath(@".\Neptuno.Central.exe.config"), "APP", "DravetroRutaBines", ref pRutaLog);
             //
             string NombreArchivoBines = "BINES.TXT";
             string targetBinesPath = pRutaLog;
@@ -577,7 +577,7 @@ namespace RenraLia
             fileBin.WriteLine(System.DateTime.Now.ToString("ddMMyyyyHHmmss"));
 
             string pCadenaBin = "";
-            ListarBines[] iConjuntoBines = p_ServicioRG.LeerBines(name, out pRespuesta);//listado de todos los bines
+            ListarBines[] iConjuntoBines = p_ServicioRG.LeerBines(name, ref pRespuesta);//listado de todos los bines
 
             int nrobines = 0;
 
@@ -619,7 +619,7 @@ namespace RenraLia
 
         public string LeerSwitch(string iEstacion, string iRuc)
         {
-            RedesEmpresa[] iConjuntoRedesEmpresa = p_ServicioRG.LeerSwitch(iEstacion, iRuc, out pRespuesta);
+            RedesEmpresa[] iConjuntoRedesEmpresa = p_ServicioRG.LeerSwitch(iEstacion, iRuc, ref pRespuesta);
             int pIndex = 0;
             foreach (RedesEmpresa rConjuntoRedesEmpresa in iConjuntoRedesEmpresa)
             {
@@ -643,7 +643,7 @@ namespace RenraLia
                 pIndex++;
             }
             //Extraer Datos de Veri Fone
-            RedesEstacion[] iConjuntoRedesEstacion = p_ServicioRG.LeerRedesEstacion(iEstacion, iRuc, out pRespuesta);
+            RedesEstacion[] iConjuntoRedesEstacion = p_ServicioRG.LeerRedesEstacion(iEstacion, iRuc, ref pRespuesta);
             pIndex = 0;
             foreach (RedesEstacion RR in iConjuntoRedesEstacion)
             {
@@ -1436,7 +1436,7 @@ namespace RenraLia
                                 GrabarLog("DravetroRutaLog", "ERROR COMM WEBSERVICES Se Graba DUMP", "LogTrx.txt");
                                 GrabarLog("DravetroRutaLog", pTrx, "LogTrx.txt");
                             }
-                            GrabarLog("DravetroRutaDump", pTrx, "DUMPTRX.DMP");
+                            GrabarLog("DravetroRutaDUMP", pTrx, "DUMPTRX.DMP");
                             GrabarLog(ex.Message);
                         }
                         //
@@ -1490,7 +1490,7 @@ namespace RenraLia
                     }
                     catch (Exception ex)
                     {
-                        GrabarLog("DravetroRutaDump", pTrx, "DUMPTRX.DMP");
+                        GrabarLog("DravetroRutaDUMP", pTrx, "DUMPTRX.DMP");
                         GrabarLog(ex.Message);
 
                     }
@@ -1803,7 +1803,7 @@ namespace RenraLia
         {
             pRespuesta = LeerRucEstacion(iEstacion, ref pRuc);
             pRespuesta = null;
-            Lotes[] iConjuntoLote = p_ServicioRG.GeneraLote(iEstacion, pRuc, iRed, iLote, out iRespuesta);
+            Lotes[] iConjuntoLote = p_ServicioRG.GeneraLote(iEstacion, pRuc, iRed, iLote, ref iRespuesta);
             return iConjuntoLote;
         }
 
@@ -1859,7 +1859,7 @@ namespace RenraLia
             //
             try
             {
-                Captura[] iConjuntoCaptura = p_ServicioRG.GeneraCaptura(iEstacion, iRuc, iRed, out iRespuesta);
+                Captura[] iConjuntoCaptura = p_ServicioRG.GeneraCaptura(iEstacion, iRuc, iRed, ref iRespuesta);
                 int nrocaptura = 0;
                 int nroregistros = 0;
                 DesarmaMensajeRespuesta(iRespuesta);
@@ -1894,7 +1894,7 @@ namespace RenraLia
                     }
                     else
                     {
-                        TCaptura[] iConjuntoTotalCaptura = p_ServicioRG.LeerTotalesCaptura(iEstacion, iRuc, iRed, out iRespuesta);
+                        TCaptura[] iConjuntoTotalCaptura = p_ServicioRG.LeerTotalesCaptura(iEstacion, iRuc, iRed, ref iRespuesta);
                         DesarmaMensajeRespuesta(iRespuesta);
                         if (pRspCodigo == "0000")
                         {
