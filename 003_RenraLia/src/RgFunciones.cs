@@ -1725,8 +1725,8 @@ namespace RenraLia
                     epc.MID = pMidRed1;
                     epc.TID = pTidRed1;
                     epc.CajaID = pEstacion;
-                    epc.Lote = Convert.ToString(pLoteRed1++);
-                    epc.Referencia = Convert.ToString(pSecRed1++);
+                    epc.Lote = Convert.ToString(pLoteRed1);
+                    epc.Referencia = Convert.ToString(pSecRed1);
 
                     rpc = Objeto.ProcesoControl(epc);
                     if (rpc.CodigoRespuesta == "00")

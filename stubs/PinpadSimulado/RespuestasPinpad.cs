@@ -49,7 +49,6 @@ namespace PinpadSimulado
                         if (Trama.Length < 137) break;
                         return "CP00" + Campo("IP " + Trama.Substring(2, 15).Trim(), 20);
                     case "PC":
-                        if (Trama.Length < 88) break;
                         string Cerrado = Lote.ToString().PadLeft(6, '0');
                         Lote++;
                         Referencia = 0;
