@@ -64,8 +64,8 @@ public static class Terminal
         rg.Version2 = true;
         rg.GrabarEmpresa(Entorno.Estacion, Entorno.Ruc, "EMPRESA DE PRUEBA SA", "AV. 9 DE OCTUBRE", "042000000", true, true, "LICENCIA", 1);
         rg.GrabarEstacion(Entorno.Estacion, "127.0.0.1", "127.0.0.1", "255.255.255.0", "127.0.0.1", 1, 5, "", Entorno.Ruc, 0, Protocolo == 3 ? Entorno.PuertoCaja : Entorno.PuertoLAN, Protocolo, 2);
-        rg.GrabarRedesEmpresa(Entorno.Estacion, 1, Entorno.Ruc, "10.1.1.1", 3000, "10.1.1.2", 3001, 11, RutaCaptura);
-        rg.GrabarRedesEmpresa(Entorno.Estacion, 2, Entorno.Ruc, "10.2.2.1", 4000, "10.2.2.2", 4001, 22, RutaCaptura);
+        rg.GrabarRedesEmpresa(Entorno.Estacion, 1, Entorno.Ruc, "127.1.1.1", 3000, "127.1.1.2", 3001, 11, RutaCaptura);
+        rg.GrabarRedesEmpresa(Entorno.Estacion, 2, Entorno.Ruc, "127.2.2.1", 4000, "127.2.2.2", 4001, 22, RutaCaptura);
         rg.GrabarRedesEstacion(Entorno.Estacion, 1, Entorno.Ruc, "MID000000000001", "TID00001", 1, 0);
         rg.GrabarRedesEstacion(Entorno.Estacion, 2, Entorno.Ruc, "MID000000000002", "TID00002", 1, 0);
         rg.GrabarRangoBines(Entorno.Estacion, 400000, 499999, 1, 2, "VISA", "C");

@@ -76,7 +76,10 @@ public class PruebasPriveNor
         Assert.Equal("TID00001", r.TID);
 
         EnvioProcesoPago Anulacion = new EnvioProcesoPago { TipoTransaccion = "3", RedAdquirente = "2", MontoTotal = "10.00", Referencia = r.Referencia, Autorizacion = r.Autorizacion, MID = "MID000000000002", TID = "TID00002" };
-        RespuestaProcesoPago a = Pinpad(1).PagoCorriente(Anulacion);
+        LAN l = Pinpad(1);
+        Assert.Equal("00", l.PagoCorriente(new EnvioProcesoPago { TipoTransaccion = "2", RedAdquirente = "1", CodigoDiferido = "2", PlazoDiferido = "6", MontoTotal = "10.00", MID = "MID000000000001", TID = "TID00001" }).CodigoRespuesta);
+        Assert.Equal("PP0210206  ", l.ObtenerTramaEnviada().Substring(0, 11));
+        RespuestaProcesoPago a = l.PagoCorriente(Anulacion);
         Assert.Equal("00", a.CodigoRespuesta);
         Assert.Equal("02", a.RedAdquirente);
         Assert.Equal(r.Autorizacion, a.Autorizacion);
@@ -94,9 +97,9 @@ public class PruebasPriveNor
     [Fact]
     public void ProcesoConfigPinPad()
     {
-        RespuestaProcesoConfigPinPad r = Pinpad(1).ProcesoConfigPinPad(new EnvioProcesoConfigPinPad { DireccionIP = "192.168.1.50" });
+        RespuestaProcesoConfigPinPad r = Pinpad(1).ProcesoConfigPinPad(new EnvioProcesoConfigPinPad { DireccionIP = "127.0.0.50" });
         Assert.Equal("00", r.CodigoRespuesta);
-        Assert.Equal("IP 192.168.1.50", r.MensajeRespuesta.Trim());
+        Assert.Equal("IP 127.0.0.50", r.MensajeRespuesta.Trim());
     }
 
     [Fact]

@@ -70,11 +70,11 @@ public class PruebasRgFunciones
     public void RedesEmpresa()
     {
         RgFunciones rg = Entorno.Funciones();
-        Assert.StartsWith("0000", rg.GrabarRedesEmpresa(Est, 3, "0992222222001", "10.3.3.1", 5000, "10.3.3.2", 5001, 33, "C:\\Captura"));
+        Assert.StartsWith("0000", rg.GrabarRedesEmpresa(Est, 3, "0992222222001", "127.3.3.1", 5000, "127.3.3.2", 5001, 33, "C:\\Captura"));
         string Resp = "";
         RedesEmpresa[] Redes = (RedesEmpresa[])rg.LeerRedesEmpresa(Est, "0992222222001", 3, ref Resp);
         Assert.StartsWith("0000", Resp);
-        Assert.Equal("10.3.3.2", Redes.Single().Ip_Host_Secundario);
+        Assert.Equal("127.3.3.2", Redes.Single().Ip_Host_Secundario);
         Assert.Equal(5001, Redes.Single().Puerto_Host_Secundario);
 
         Assert.StartsWith("0000", rg.EliminarRedesEmpresa(Est, 3, "0992222222001"));
@@ -87,17 +87,17 @@ public class PruebasRgFunciones
     {
         RgFunciones rg = Entorno.Funciones();
         rg.Version2 = true;
-        Assert.StartsWith("0000", rg.GrabarEstacion("CAJA02", "10.0.0.5", "10.0.0.6", "255.255.255.0", "10.0.0.1", 3, 30, "9600", Ruc, 1, 9999, 2, 2));
+        Assert.StartsWith("0000", rg.GrabarEstacion("CAJA02", "127.0.0.5", "127.0.0.6", "255.255.255.0", "127.0.0.1", 3, 30, "9600", Ruc, 1, 9999, 2, 2));
         Assert.StartsWith("0000", rg.LeerEstacion("CAJA02"));
-        Assert.Equal(new object[] { Ruc, "10.0.0.6", 9999, 2, 30000 }, new object[] { rg.pRuc, rg.pPinpadIP, rg.pPuertoPP, rg.pVersionPP, rg.pTimeoutPinpad });
+        Assert.Equal(new object[] { Ruc, "127.0.0.6", 9999, 2, 30000 }, new object[] { rg.pRuc, rg.pPinpadIP, rg.pPuertoPP, rg.pVersionPP, rg.pTimeoutPinpad });
 
         rg.Version2 = false;
         try
         {
-            Assert.StartsWith("0000", rg.GrabarEstacion("CAJA02", "10.0.0.5", "10.0.0.7", "255.255.255.0", "10.0.0.1", 3, 30, "9600", Ruc, 1, 9999, 2, 2));
+            Assert.StartsWith("0000", rg.GrabarEstacion("CAJA02", "127.0.0.5", "127.0.0.7", "255.255.255.0", "127.0.0.1", 3, 30, "9600", Ruc, 1, 9999, 2, 2));
             string R = "", Ip = "", IpPP = "", Sn = "", Gw = "", Param = ""; int Puerto = 0, Tiempo = 0, Log = 0, PuertoPP = 5, VerPP = 5, VerEnc = 5;
             Assert.StartsWith("0000", rg.LeerEstacion("CAJA02", ref R, ref Ip, ref IpPP, ref Sn, ref Gw, ref Puerto, ref Tiempo, ref Param, ref Log, ref PuertoPP, ref VerPP, ref VerEnc));
-            Assert.Equal(new object[] { "10.0.0.7", 30, 0, 0, 0 }, new object[] { IpPP, Tiempo, PuertoPP, VerPP, VerEnc });
+            Assert.Equal(new object[] { "127.0.0.7", 30, 0, 0, 0 }, new object[] { IpPP, Tiempo, PuertoPP, VerPP, VerEnc });
         }
         finally { rg.Version2 = true; }
 
@@ -112,7 +112,7 @@ public class PruebasRgFunciones
     public void RedesEstacionYParametros()
     {
         RgFunciones rg = Entorno.Funciones();
-        rg.GrabarRedesEmpresa(Est, 4, "0993333333001", "10.4.4.1", 6000, "10.4.4.2", 6001, 44, "/captura");
+        rg.GrabarRedesEmpresa(Est, 4, "0993333333001", "127.4.4.1", 6000, "127.4.4.2", 6001, 44, "/captura");
         Assert.StartsWith("0000", rg.GrabarRedesEstacion("CAJA03", 4, "0993333333001", "MID000000000004", "TID00004", 7, 15));
         string Resp = "";
         RedesEstacion Red = ((RedesEstacion[])rg.LeerRedesEstacion("CAJA03", "0993333333001", ref Resp)).Single();
@@ -162,7 +162,7 @@ public class PruebasRgFunciones
         RgFunciones rg = Terminal.Preparar(2);
         rg.GrabarRedesEstacion(Est, 2, Ruc, "MID000000000002", "TID00002", 8, 41);
         Assert.Equal("0000||LeerSwitch||ok||", rg.LeerSwitch(Est, Ruc));
-        Assert.Equal(new object[] { "10.1.1.1", 3000, "10.1.1.2", 3001, "10.2.2.1", 4001 }, new object[] { rg.pHostPRed1, rg.pPortPRed1, rg.pHostSRed1, rg.pPortSRed1, rg.pHostPRed2, rg.pPortSRed2 });
+        Assert.Equal(new object[] { "127.1.1.1", 3000, "127.1.1.2", 3001, "127.2.2.1", 4001 }, new object[] { rg.pHostPRed1, rg.pPortPRed1, rg.pHostSRed1, rg.pPortSRed1, rg.pHostPRed2, rg.pPortSRed2 });
         Assert.Equal(new object[] { "MID000000000001", "TID00001", "MID000000000002", "TID00002", 8, 41 }, new object[] { rg.pMidRed1, rg.pTidRed1, rg.pMidRed2, rg.pTidRed2, rg.pLoteRed2, rg.pSecRed2 });
     }
 
