@@ -91,7 +91,7 @@ namespace PinpadSimulado
         private static string Cifrar(string Dato)
         {
             HashAlgorithm Algoritmo = TipoHash == 2 ? (HashAlgorithm)SHA256.Create() : SHA1.Create();
-            return BitConverter.ToString(Algoritmo.ComputeHash(Encoding.ASCII.GetBytes(Dato))).Replace("-", "");
+            return CajaPinpad.ProcessData.byte2hex(Algoritmo.ComputeHash(Encoding.ASCII.GetBytes(Dato)));
         }
     }
 }
