@@ -33,7 +33,7 @@ public class PruebasRgFunciones
         Assert.Contains(Bines, b => b.BinInicial == 600000 && b.Marca == "DISCOVER" && b.RedCorriente == 2);
 
         Assert.StartsWith("0000", rg.EliminarRangoBines(Est, 600000, 600999, 2, 1, "DISCOVER"));
-        Assert.StartsWith("0001", rg.EliminarRangoBines(Est, 600000, 600999, 2, 1, "DISCOVER"));
+        Assert.StartsWith("9001", rg.EliminarRangoBines(Est, 600000, 600999, 2, 1, "DISCOVER"));
         Assert.DoesNotContain((ListarBines[])rg.LeerRangoBines(Est, ref Resp), b => b.BinInicial == 600000);
     }
 
@@ -47,7 +47,7 @@ public class PruebasRgFunciones
         Assert.Equal(new object[] { "OTRA SA", "CALLE 1", "04111", false, true, "TEXTO", 2 }, new object[] { Razon, Dir, Tel, Tc, Log, Lic, Red });
 
         Assert.StartsWith("0000", rg.EliminarEmpresa(Est, "0991111111001"));
-        Assert.StartsWith("0001", rg.LeerEmpresa(Est, "0991111111001", ref Razon, ref Dir, ref Tel, ref Tc, ref Log, ref Lic, ref Red));
+        Assert.StartsWith("9001", rg.LeerEmpresa(Est, "0991111111001", ref Razon, ref Dir, ref Tel, ref Tc, ref Log, ref Lic, ref Red));
     }
 
     [Fact]
@@ -79,7 +79,7 @@ public class PruebasRgFunciones
 
         Assert.StartsWith("0000", rg.EliminarRedesEmpresa(Est, 3, "0992222222001"));
         Assert.Empty((RedesEmpresa[])rg.LeerRedesEmpresa(Est, "0992222222001", 3, ref Resp));
-        Assert.StartsWith("0001", Resp);
+        Assert.StartsWith("9001", Resp);
     }
 
     [Fact]
@@ -105,7 +105,7 @@ public class PruebasRgFunciones
         Assert.StartsWith("0000", rg.LeerRucEstacion("CAJA02", ref RucLeido));
         Assert.Equal(Ruc, RucLeido);
         Assert.StartsWith("0000", rg.EliminarEstacion("CAJA02", Ruc));
-        Assert.StartsWith("0001", rg.LeerRucEstacion("CAJA02", ref RucLeido));
+        Assert.StartsWith("9001", rg.LeerRucEstacion("CAJA02", ref RucLeido));
     }
 
     [Fact]
@@ -137,6 +137,10 @@ public class PruebasRgFunciones
         Assert.Equal("EMPRESA DE PRUEBA SA", rg.pEmpresa);
         Assert.Equal("LICENCIA", rg.pLicenciaEnc);
         Assert.StartsWith("0000", rg.LeerConfiguracion(Ruc));
+
+        Assert.StartsWith("9001||LeerEstacion||", rg.ConfigurarTerminal("CAJA99"));
+        rg.GrabarEstacion("CAJA98", "127.0.0.1", "127.0.0.1", "255.255.255.0", "127.0.0.1", 1, 5, "", "0994444444001", 0, 9999, 2, 2);
+        Assert.StartsWith("9001||LeerConfiguracion||", rg.ConfigurarTerminal("CAJA98"));
     }
 
     [Fact]
@@ -188,8 +192,8 @@ public class PruebasRgFunciones
     public void DesarmaMensajeRespuesta()
     {
         RgFunciones rg = RgFunciones.Instancia;
-        rg.DesarmaMensajeRespuesta("0001||LeerEmpresa||NO EXISTE REGISTRO||");
-        Assert.Equal(new[] { "0001", "LeerEmpresa", "NO EXISTE REGISTRO" }, new[] { rg.pRspCodigo, rg.pRspMensaje, rg.pRspMsgAdicional });
+        rg.DesarmaMensajeRespuesta("9001||LeerEmpresa||NO EXISTE REGISTRO||");
+        Assert.Equal(new[] { "9001", "LeerEmpresa", "NO EXISTE REGISTRO" }, new[] { rg.pRspCodigo, rg.pRspMensaje, rg.pRspMsgAdicional });
         string Codigo = "", Mensaje = "", Adicional = "";
         rg.DesarmaMensajeRespuesta("8201||LEER EMPRESA||NO EXISTE PARAMETROS||", ref Codigo, ref Mensaje, ref Adicional);
         Assert.Equal(new[] { "8201", "LEER EMPRESA", "NO EXISTE PARAMETROS" }, new[] { Codigo, Mensaje, Adicional });

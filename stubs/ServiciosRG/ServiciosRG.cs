@@ -1,7 +1,8 @@
 // Reemplazo pequeno de ServiciosRG, el servicio web del fabricante, que no se puede tener aqui.
 // Atiende el contrato IServiciosRG de RenraLia con ServiceHost y BasicHttpBinding en 127.0.0.1 y
 // guarda sus datos en SQLite (Mono.Data.Sqlite). Respuestas CODIGO||OPERACION||MENSAJE||: 0000 es
-// exito, 0001 registro inexistente, 9999 error de SQL.
+// exito, 9001 registro inexistente (al leer o eliminar; no empieza con "00", que RgFunciones
+// toma como exito), 9999 error de SQL.
 //   ServiciosRG.exe http://127.0.0.1:<puerto>/ServiciosRG <archivo.db>
 using System;
 using System.Collections.Generic;
@@ -96,12 +97,12 @@ namespace ServiciosRG
 
         private string Eliminar(string Operacion, string Sql, params object[] Valores)
         {
-            return Ejecutar(Sql, Valores) > 0 ? Respuesta("0000", Operacion, "REGISTRO ELIMINADO") : Respuesta("0001", Operacion, "NO EXISTE REGISTRO");
+            return Ejecutar(Sql, Valores) > 0 ? Respuesta("0000", Operacion, "REGISTRO ELIMINADO") : Respuesta("9001", Operacion, "NO EXISTE REGISTRO");
         }
 
         private static string Leido(string Operacion, int Filas)
         {
-            return Filas > 0 ? Respuesta("0000", Operacion, "EJECUCION EXITOSA") : Respuesta("0001", Operacion, "NO EXISTE REGISTRO");
+            return Filas > 0 ? Respuesta("0000", Operacion, "EJECUCION EXITOSA") : Respuesta("9001", Operacion, "NO EXISTE REGISTRO");
         }
 
         public string GrabarBines(string iEstacion, int iBinInicial, int iBinFinal, int iRedC, int iRedD, string iMarca, string iTipoTarjeta)
