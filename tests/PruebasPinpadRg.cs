@@ -44,9 +44,7 @@ public class PruebasPinpadRg
     [Fact]
     public void ConfigurarPinpadProtocolo3()
     {
-        RgFunciones rg = Terminal.Preparar(3);
-        rg.ConfigurarPinpad();
-        Assert.StartsWith("CP00IP 127.0.0.1", rg.pEstado);
+        Assert.StartsWith("CP00IP 127.0.0.1", Terminal.Preparar(3).ConfigurarPinpad());
     }
 
     [Fact]

@@ -764,13 +764,13 @@ namespace RenraLia
                             string hashRecived = recivedData.Substring(recivedData.Length - 32);
                             if (CifradoTrama.validateHash(hashRecived))
                             {
-                                pEstado = recivedData.Substring(4);
+                                pRespuesta = recivedData.Substring(4);
                             }
                         }
                         else
                         {
                             MessageBox.Show("Fallo de conexion");
-                            pEstado = "PP00  99FALLO CONECTION                                                                                                                                                                                                                                                                                                                                                                                                                                                                                                           D0ED6049225AC92207A2C76211E186A9";
+                            pRespuesta = "PP00  99FALLO CONECTION                                                                                                                                                                                                                                                                                                                                                                                                                                                                                                           D0ED6049225AC92207A2C76211E186A9";
                         }
                     }
                 }
