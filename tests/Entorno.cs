@@ -63,7 +63,7 @@ public static class Terminal
         RgFunciones rg = Entorno.Funciones();
         rg.Version2 = true;
         rg.GrabarEmpresa(Entorno.Estacion, Entorno.Ruc, "EMPRESA DE PRUEBA SA", "AV. 9 DE OCTUBRE", "042000000", true, true, "LICENCIA", 1);
-        rg.GrabarEstacion(Entorno.Estacion, "127.0.0.1", "127.0.0.1", "255.255.255.0", "127.0.0.1", 1, 5, "", Entorno.Ruc, 0, Protocolo == 3 ? Entorno.PuertoCaja : Entorno.PuertoLAN, Protocolo, 2);
+        rg.GrabarEstacion(Entorno.Estacion, "127.0.0.1", "127.0.0.1", "255.255.255.0", "127.0.0.1", Entorno.PuertoCaja, 5, "", Entorno.Ruc, 0, Protocolo == 3 ? Entorno.PuertoCaja : Entorno.PuertoLAN, Protocolo, 2);
         rg.GrabarRedesEmpresa(Entorno.Estacion, 1, Entorno.Ruc, "127.1.1.1", 3000, "127.1.1.2", 3001, 11, RutaCaptura);
         rg.GrabarRedesEmpresa(Entorno.Estacion, 2, Entorno.Ruc, "127.2.2.1", 4000, "127.2.2.2", 4001, 22, RutaCaptura);
         rg.GrabarRedesEstacion(Entorno.Estacion, 1, Entorno.Ruc, "MID000000000001", "TID00001", 1, 0);

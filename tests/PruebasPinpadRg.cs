@@ -110,7 +110,7 @@ public class PruebasPinpadRg
     public void AutorizarProtocolo0VentaDiferidaYAnulacion()
     {
         RgFunciones rg = Terminal.Preparar(0);
-        Entorno.Tarjeta("4111111111111111", 2);
+        Entorno.Tarjeta("4111111111111111", 1);
         rg.LeerTarjeta(ref Corr, ref Dif, ref Tarj, ref Venc, ref Track, ref Tipo);
         string Diferida = Autorizar(rg, 2, 2, 6);
         Assert.StartsWith("PP0002", Diferida);
