@@ -27,6 +27,7 @@ namespace PinpadSimulado
 
         /// <summary>
         /// Abre los dos puertos y atiende en hilos de fondo; devuelve los escuchas para detenerlos.
+        /// Las dos tramas y sus respuestas van detras de su largo en 4 digitos hex.
         /// </summary>
         public static TcpListener[] Iniciar(int PuertoLAN, int PuertoCaja)
         {
@@ -48,7 +49,7 @@ namespace PinpadSimulado
                             NetworkStream NStream = Cliente.GetStream();
                             NStream.ReadTimeout = 5000;
                             int Largo = Convert.ToInt32(Leer(NStream, 4), 16);
-                            byte[] Respuesta = Encoding.ASCII.GetBytes(Atender(Leer(NStream, Largo)));
+                            byte[] Respuesta = CajaPinpad.ProcessData.getFinalData(new string[] { Atender(Leer(NStream, Largo)) });
                             NStream.Write(Respuesta, 0, Respuesta.Length);
                         }
                     }
@@ -77,7 +78,7 @@ namespace PinpadSimulado
 
         /// <summary>
         /// Trama LAN: cuerpo y componente de seguridad de 32 (el segundo bloque es el primero
-        /// cifrado como lo arma clsComponenteSeguridad). Respuesta: largo, cuerpo y 28 caracteres.
+        /// cifrado como lo arma clsComponenteSeguridad). Respuesta: cuerpo y 28 caracteres.
         /// </summary>
         private static string AtenderLAN(string Trama)
         {
@@ -85,19 +86,17 @@ namespace PinpadSimulado
             string Componente = Trama.Substring(Trama.Length - 32);
             string Bloque2 = clsComponenteSeguridad.F3DESEncriptarBloque(clsComponenteSeguridad.padMultiplo("0000000000000000", 16, "1C"), Componente.Substring(0, 16), "1111111111111111");
             string Respuesta = Bloque2 == Componente.Substring(16) ? RespuestasPinpad.Responder(Cuerpo) : Cuerpo.Substring(0, 2) + "96COMPONENTE INVALIDO";
-            Respuesta += new clsComponenteSeguridad().GenerarComponente().Substring(0, 28);
-            return Respuesta.Length.ToString("X").PadLeft(4, '0') + Respuesta;
+            return Respuesta + new clsComponenteSeguridad().GenerarComponente().Substring(0, 28);
         }
 
         /// <summary>
-        /// Trama CajaPinpad: cuerpo y codigo de 32. Respuesta: largo, cuerpo y un codigo nuevo.
+        /// Trama CajaPinpad: cuerpo y codigo de 32. Respuesta: cuerpo y un codigo nuevo.
         /// </summary>
         private static string AtenderCaja(string Trama)
         {
             string Cuerpo = Trama.Substring(0, Trama.Length - 32);
             string Respuesta = CajaPinpad.CifradoTrama.validateHash(Trama.Substring(Trama.Length - 32)) ? RespuestasPinpad.Responder(Cuerpo) : Cuerpo.Substring(0, 2) + "96CODIGO INVALIDO";
-            Respuesta += CajaPinpad.CifradoTrama.getHash();
-            return Respuesta.Length.ToString("X").PadLeft(4, '0') + Respuesta;
+            return Respuesta + CajaPinpad.CifradoTrama.getHash();
         }
     }
 }

@@ -97,7 +97,7 @@ namespace ServiciosRG
 
         private string Eliminar(string Operacion, string Sql, params object[] Valores)
         {
-            return Ejecutar(Sql, Valores) > 0 ? Respuesta("0000", Operacion, "REGISTRO ELIMINADO") : Respuesta("9001", Operacion, "NO EXISTE REGISTRO");
+            return Ejecutar(Sql, Valores) > 0 ? Respuesta("0000", Operacion, "REGISTRO ELIMINADO") : Leido(Operacion, 0);
         }
 
         private static string Leido(string Operacion, int Filas)
