@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using RenraLia;
 
 /// <summary>
@@ -38,6 +39,41 @@ public static class Entorno
         rg.EstablecerServicio(Servicio);
         rg.EstablecerEstacion(Estacion);
         return rg;
+    }
+
+    /// <summary>
+    /// Pinpad de respuesta fija en 127.0.0.1: a cada conexion lee la trama (largo en 4 digitos hex)
+    /// y contesta Respuesta detras de su largo, en dos envios separados. Devuelve el puerto.
+    /// </summary>
+    public static int PinpadFijo(string Respuesta)
+    {
+        TcpListener Escucha = new TcpListener(IPAddress.Loopback, 0);
+        Escucha.Start();
+        new Thread(() =>
+        {
+            while (true)
+                try
+                {
+                    using (TcpClient Cliente = Escucha.AcceptTcpClient())
+                    {
+                        NetworkStream s = Cliente.GetStream();
+                        Leer(s, Convert.ToInt32(Leer(s, 4), 16));
+                        byte[] r = CajaPinpad.ProcessData.getFinalData(new[] { Respuesta });
+                        s.Write(r, 0, r.Length / 2);
+                        Thread.Sleep(300);
+                        s.Write(r, r.Length / 2, r.Length - r.Length / 2);
+                    }
+                }
+                catch (Exception) { }
+        }) { IsBackground = true }.Start();
+        return ((IPEndPoint)Escucha.LocalEndpoint).Port;
+    }
+
+    private static string Leer(NetworkStream s, int Largo)
+    {
+        byte[] b = new byte[Largo];
+        for (int n = 0, k = 1; n < Largo && k > 0; n += k) k = s.Read(b, n, Largo - n);
+        return System.Text.Encoding.ASCII.GetString(b);
     }
 
     public static void Tarjeta(string Numero, int TipoHash)

@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using PriveNor;
@@ -28,6 +29,11 @@ public class PruebasPriveNor
         RespuestaConfiguracionBasica r = Pinpad(1).ConsultaConfiguracionBasica();
         Assert.Equal("CB", r.TipoMensaje);
         Assert.Equal("00", r.CodigoRespuesta);
+        Assert.Equal("PINPAD SIMULADO 1.0", r.MensajeRespuesta);
+
+        // La misma respuesta llegando en dos segmentos TCP.
+        int Puerto = Entorno.PinpadFijo(PinpadSimulado.RespuestasPinpad.Responder("CB") + new string('0', 28));
+        r = new LAN("127.0.0.1", Puerto, 3000, "MID000000000001", "TID00001", "CAJA01", 0, 1).ConsultaConfiguracionBasica();
         Assert.Equal("PINPAD SIMULADO 1.0", r.MensajeRespuesta);
     }
 
@@ -84,6 +90,9 @@ public class PruebasPriveNor
         Assert.Equal("02", a.RedAdquirente);
         Assert.Equal(r.Autorizacion, a.Autorizacion);
         Assert.Equal("MID000000000002", a.MID);
+
+        // Un TID corto va relleno a 8 y no corre los campos que le siguen.
+        Assert.Equal("TID2    ", l.PagoCorriente(new EnvioProcesoPago { TipoTransaccion = "1", RedAdquirente = "2", MontoTotal = "1.00", MID = "MID000000000002", TID = "TID2", CID = "CAJA01" }).TID);
     }
 
     [Fact]
@@ -166,5 +175,9 @@ public class PruebasPriveNor
 
         string Componente = new clsComponenteSeguridad().GenerarComponente();
         Assert.Equal(clsComponenteSeguridad.F3DESEncriptarBloque("0000000000000000", Componente.Substring(0, 16), "1111111111111111"), Componente.Substring(16));
+
+        // La mitad de llave sale de 64 bits al azar: 5000 seguidas no se repiten.
+        clsComponenteSeguridad c = new clsComponenteSeguridad();
+        Assert.Equal(5000, Enumerable.Range(0, 5000).Select(i => c.GenerarDato()).Distinct().Count());
     }
 }

@@ -132,11 +132,12 @@ namespace PriveNor
             TramaCompleta = CompletaTrama(Trama);
             _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Informativo, "Env: Trama completada...", DateTime.Now, ""));
 
+            TcpClient Cliente = null;
             try
             {
                 // The connection is opened and closed once per frame, and nothing is kept open
                 // between operations.
-                TcpClient Cliente = new TcpClient(_Config.IP(), _Config.Puerto());
+                Cliente = new TcpClient(_Config.IP(), _Config.Puerto());
                 _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Informativo, "Env: Creando conexión TCP...", DateTime.Now, ""));
 
                 NetworkStream NStream = Cliente.GetStream();
@@ -152,9 +153,15 @@ namespace PriveNor
 
                 Byte[] TCPPorRecibir = new Byte[Cliente.ReceiveBufferSize];
 
-                // A single Read call, so a reply split across TCP segments arrives truncated and
-                // later fails to parse.
+                // Reads until the four-digit hex length prefix and all it counts have arrived, so a
+                // reply split across TCP segments arrives whole.
                 int BytesLeidos = NStream.Read(TCPPorRecibir, 0, Cliente.ReceiveBufferSize);
+                int Leidos = BytesLeidos;
+                while (Leidos > 0 && BytesLeidos < TCPPorRecibir.Length && (BytesLeidos < 4 || BytesLeidos < 4 + Convert.ToInt32(Encoding.ASCII.GetString(TCPPorRecibir, 0, 4), 16)))
+                {
+                    Leidos = NStream.Read(TCPPorRecibir, BytesLeidos, TCPPorRecibir.Length - BytesLeidos);
+                    BytesLeidos += Leidos;
+                }
                 _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Informativo, "Env: Bytes leídos TCP...", DateTime.Now, ""));
                 Respuesta = Encoding.ASCII.GetString(TCPPorRecibir, 0, BytesLeidos);
                 _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Informativo, "Env: Transformando respuesta...", DateTime.Now, ""));
@@ -173,6 +180,10 @@ namespace PriveNor
             catch (Exception ex)
             {
                 _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "Error en escritura/lectura TCP: " + ex.Message.ToString(), DateTime.Now, ""));
+            }
+            finally
+            {
+                if (Cliente != null) Cliente.Close();
             }
 
             return Respuesta;

@@ -40,6 +40,7 @@ namespace PriveNor
             tripleDes.Padding = PaddingMode.None;
             ICryptoTransform cTransform = tripleDes.CreateDecryptor();
             byte[] dataHex = Hex2Byte(Data);
+            using (tripleDes) using (cTransform)
             return (Byte2Hex(cTransform.TransformFinalBlock(dataHex, 0, 8)).Replace("\0", "").Trim());
         }
 
@@ -53,6 +54,7 @@ namespace PriveNor
             tripleDes.Padding = PaddingMode.None;
             ICryptoTransform cTransform = tripleDes.CreateEncryptor();
             byte[] dataHex = Hex2Byte(Data);
+            using (tripleDes) using (cTransform)
             return (Byte2Hex((cTransform.TransformFinalBlock(dataHex, 0, 8))).Replace("\0", "").Trim());
 
         }
@@ -133,10 +135,10 @@ namespace PriveNor
         public string GenerarDato()
         {
             string rt = "";
-            byte[] semilla = new byte[4];
+            byte[] semilla = new byte[8];
             RandomNumberGenerator calcularAleatorio = RandomNumberGenerator.Create();
             calcularAleatorio.GetBytes(semilla);
-            string s1 = Convert.ToString(BitConverter.ToUInt32(semilla, 0) % 999999);
+            string s1 = Convert.ToString(BitConverter.ToUInt64(semilla, 0));
             System.Security.Cryptography.SHA1 dSA1 = System.Security.Cryptography.SHA1.Create();
             ASCIIEncoding encoding = new ASCIIEncoding();
             StringBuilder sb = new StringBuilder();
