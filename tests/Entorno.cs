@@ -33,7 +33,7 @@ public static class Entorno
         return p;
     }
 
-    public static RgFunciones Funciones()
+    public static RgFunciones Funciones(string Estacion = Estacion)
     {
         RgFunciones rg = RgFunciones.Instancia;
         rg.EstablecerServicio(Servicio);
@@ -94,22 +94,22 @@ public static class Terminal
 {
     public static readonly string RutaCaptura = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Captura-" + Guid.NewGuid().ToString("N"))).FullName;
 
-    public static RgFunciones Preparar(int Protocolo)
+    public static RgFunciones Preparar(int Protocolo, string Estacion = Entorno.Estacion)
     {
-        RgFunciones rg = Entorno.Funciones();
+        RgFunciones rg = Entorno.Funciones(Estacion);
         rg.Version2 = true;
-        rg.GrabarEmpresa(Entorno.Estacion, Entorno.Ruc, "EMPRESA DE PRUEBA SA", "AV. 9 DE OCTUBRE", "042000000", true, true, "LICENCIA", 1);
-        rg.GrabarEstacion(Entorno.Estacion, "127.0.0.1", "127.0.0.1", "255.255.255.0", "127.0.0.1", Entorno.PuertoCaja, 5, "", Entorno.Ruc, 0, Protocolo == 3 ? Entorno.PuertoCaja : Entorno.PuertoLAN, Protocolo, 2);
-        rg.GrabarRedesEmpresa(Entorno.Estacion, 1, Entorno.Ruc, "127.1.1.1", 3000, "127.1.1.2", 3001, 11, RutaCaptura);
-        rg.GrabarRedesEmpresa(Entorno.Estacion, 2, Entorno.Ruc, "127.2.2.1", 4000, "127.2.2.2", 4001, 22, RutaCaptura);
-        rg.GrabarRedesEstacion(Entorno.Estacion, 1, Entorno.Ruc, "MID000000000001", "TID00001", 1, 0);
-        rg.GrabarRedesEstacion(Entorno.Estacion, 2, Entorno.Ruc, "MID000000000002", "TID00002", 1, 0);
-        rg.GrabarRangoBines(Entorno.Estacion, 400000, 499999, 1, 2, "VISA", "C");
-        rg.GrabarRangoBines(Entorno.Estacion, 520000, 529999, 2, 2, "MASTERCARD", "C");
-        rg.LeerEstacion(Entorno.Estacion);
+        rg.GrabarEmpresa(Estacion, Entorno.Ruc, "EMPRESA DE PRUEBA SA", "AV. 9 DE OCTUBRE", "042000000", true, true, "LICENCIA", 1);
+        rg.GrabarEstacion(Estacion, "127.0.0.1", "127.0.0.1", "255.255.255.0", "127.0.0.1", Entorno.PuertoCaja, 5, "", Entorno.Ruc, 0, Protocolo == 3 ? Entorno.PuertoCaja : Entorno.PuertoLAN, Protocolo, 2);
+        rg.GrabarRedesEmpresa(Estacion, 1, Entorno.Ruc, "127.1.1.1", 3000, "127.1.1.2", 3001, 11, RutaCaptura);
+        rg.GrabarRedesEmpresa(Estacion, 2, Entorno.Ruc, "127.2.2.1", 4000, "127.2.2.2", 4001, 22, RutaCaptura);
+        rg.GrabarRedesEstacion(Estacion, 1, Entorno.Ruc, "MID000000000001", "TID00001", 1, 0);
+        rg.GrabarRedesEstacion(Estacion, 2, Entorno.Ruc, "MID000000000002", "TID00002", 1, 0);
+        rg.GrabarRangoBines(Estacion, 400000, 499999, 1, 2, "VISA", "C");
+        rg.GrabarRangoBines(Estacion, 520000, 529999, 2, 2, "MASTERCARD", "C");
+        rg.LeerEstacion(Estacion);
         rg.LeerConfiguracion(rg.pRuc);
         rg.GenerarBines();
-        rg.LeerSwitch(Entorno.Estacion, rg.pRuc);
+        rg.LeerSwitch(Estacion, rg.pRuc);
         rg.cfg = new PriveNor.LANConfig(rg.pPinpadIP, rg.pPuertoPP, rg.pTimeoutPinpad, rg.pMidRed1, rg.pTidRed1, rg.pEstacion, rg.pVersionPP, rg.pVersionEnc);
         return rg;
     }

@@ -19,13 +19,13 @@ public class PruebasPinpadRg
     private static Lotes[] Lote(RgFunciones rg, int Red, string Lote)
     {
         string c = "", r = "";
-        return (Lotes[])rg.GenerarLote(Est, Red, int.Parse(Lote), ref c, ref r);
+        return (Lotes[])rg.GenerarLote(rg.pEstacion, Red, int.Parse(Lote), ref c, ref r);
     }
 
     private static int[] LoteYSecuenciaGrabados(RgFunciones rg, int Red)
     {
         rg.pLoteRed1 = rg.pSecRed1 = rg.pLoteRed2 = rg.pSecRed2 = -1;
-        rg.LeerSwitch(Est, Entorno.Ruc);
+        rg.LeerSwitch(rg.pEstacion, Entorno.Ruc);
         return Red == 1 ? new[] { rg.pLoteRed1, rg.pSecRed1 } : new[] { rg.pLoteRed2, rg.pSecRed2 };
     }
 
@@ -44,7 +44,12 @@ public class PruebasPinpadRg
     [Fact]
     public void ConfigurarPinpadProtocolo3()
     {
-        Assert.StartsWith("CP00IP 127.0.0.1", Terminal.Preparar(3).ConfigurarPinpad());
+        RgFunciones rg = Terminal.Preparar(3);
+        Assert.StartsWith("CP00IP 127.0.0.1", rg.ConfigurarPinpad());
+
+        // Una respuesta con codigo invalido es un fallo, no la respuesta anterior.
+        rg.pPuertoPP = Entorno.PinpadFijo("CP00IP 127.0.0.1" + new string('0', 32));
+        Assert.Contains("99FALLO CONECTION", rg.ConfigurarPinpad());
     }
 
     [Fact]
@@ -55,6 +60,11 @@ public class PruebasPinpadRg
         Assert.StartsWith("LT00", rg.LeerTarjeta(ref Corr, ref Dif, ref Tarj, ref Venc, ref Track, ref Tipo));
         Assert.Equal(new[] { "1", "2", "C", "4111111111111111".PadRight(25), "2812" }, new[] { Corr, Dif, Tipo, Tarj, Venc });
         Assert.Equal(40, Track.Length);
+
+        // Red corriente "0" (la de los bines) y diferida "3" (la que fija el pinpad).
+        rg.pPuertoPinpad = Entorno.PinpadFijo("LT0003" + "4111111111111111".PadRight(25) + "2812" + new string('A', 40) + "APROBADO".PadRight(20) + new string(' ', 27) + new string('0', 32));
+        rg.LeerTarjeta(ref Corr, ref Dif, ref Tarj, ref Venc, ref Track, ref Tipo);
+        Assert.Equal(new[] { "1", "3" }, new[] { Corr, Dif });
     }
 
     [Fact]
@@ -125,9 +135,9 @@ public class PruebasPinpadRg
     }
 
     [Fact]
-    public void AutorizarProtocolo2Venta()
+    public void AutorizarProtocolo2VentaConApostrofoEnLaEstacion()
     {
-        RgFunciones rg = Terminal.Preparar(2);
+        RgFunciones rg = Terminal.Preparar(2, "CAJA D'ORO");
         Entorno.Tarjeta("4111111111111111", 2);
         rg.LeerTarjeta(ref Corr, ref Dif, ref Tarj, ref Venc, ref Track, ref Tipo);
         string Venta = Autorizar(rg, 1, 0, 0);
@@ -151,6 +161,19 @@ public class PruebasPinpadRg
 
         string Anulacion = Autorizar(rg, 3, 0, 0, int.Parse(Referencia), Aprobacion);
         Assert.Equal(Aprobacion, Anulacion.Substring(54, 6));
+    }
+
+    [Fact]
+    public void AutorizarProtocolo3SinPinpadOConCodigoInvalidoFallaConUnaSolaFila()
+    {
+        RgFunciones rg = Terminal.Preparar(3);
+        foreach (int Puerto in new[] { Entorno.PuertoLibre(), Entorno.PinpadFijo("PP000200APROBADO" + new string('0', 32)) })
+        {
+            rg.pPuertoPP = Puerto;
+            int Antes = Lote(rg, 0, "0").Length;
+            Assert.Equal("99FALLO CONECTION", Autorizar(rg, 1, 0, 0).Substring(6, 17));
+            Assert.Equal(Antes + 1, Lote(rg, 0, "0").Length);
+        }
     }
 
     [Fact]
@@ -190,9 +213,9 @@ public class PruebasPinpadRg
         Assert.Contains(Lote(rg, 2, Venta.Substring(34, 6)), l => l.MensajeRespuesta == Venta.Substring(28, 6));
     }
 
-    private void ProcesoControl(int Protocolo)
+    private void ProcesoControl(int Protocolo, string Estacion = Est)
     {
-        RgFunciones rg = Terminal.Preparar(Protocolo);
+        RgFunciones rg = Terminal.Preparar(Protocolo, Estacion);
         int Lote1 = LoteYSecuenciaGrabados(rg, 1)[0];
         string Red = "", Respuesta = "";
         int LoteRed1 = 0, LoteRed2 = 0;
@@ -218,7 +241,17 @@ public class PruebasPinpadRg
     [Fact]
     public void ProcesoControlProtocolo3()
     {
-        ProcesoControl(3);
+        ProcesoControl(3, "CAJA D'ORO");
+
+        // Sin pinpad no hay cierre: el lote grabado no avanza.
+        RgFunciones rg = Terminal.Preparar(3);
+        rg.pPuertoPP = Entorno.PuertoLibre();
+        int[] Antes = LoteYSecuenciaGrabados(rg, 1);
+        string c = "", Red = "", Respuesta = "";
+        int LoteRed1 = 0, LoteRed2 = 0;
+        rg.ProcesoControl(ref c, ref Red, ref Respuesta, ref LoteRed1, ref LoteRed2);
+        Assert.Equal("99", c);
+        Assert.Equal(Antes, LoteYSecuenciaGrabados(rg, 1));
     }
 
     [Fact]

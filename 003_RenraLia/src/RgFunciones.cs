@@ -766,6 +766,10 @@ namespace RenraLia
                             {
                                 pRespuesta = recivedData.Substring(4);
                             }
+                            else
+                            {
+                                pRespuesta = "PP00  99FALLO CONECTION                                                                                                                                                                                                                                                                                                                                                                                                                                                                                                           D0ED6049225AC92207A2C76211E186A9";
+                            }
                         }
                         else
                         {
@@ -807,7 +811,7 @@ namespace RenraLia
                     {
                         iAdqCorr = pEstado.Substring(4, 1);
                     }
-                    if (pEstado.Substring(4, 1) == "0")
+                    if (pEstado.Substring(5, 1) == "0")
                     {
                         iAdqDif = BuscaBinesDif(pEstado.Substring(6, 6), ref iTipoTarjeta);
                         pAdqDif = iAdqDif;
@@ -1287,6 +1291,10 @@ namespace RenraLia
                         {
                             pRespuesta = recivedData.Substring(4);
                         }
+                        else
+                        {
+                            pRespuesta = "PP00  99FALLO CONECTION                                                                                                                                                                                                                                                                                                                                                                                                                                                                                                           D0ED6049225AC92207A2C76211E186A9";
+                        }
                     }
                     else
                     {
@@ -1448,13 +1456,14 @@ namespace RenraLia
                                 pSecRed1 = Convert.ToInt32(pSencuencia);
                                 pLoteRed1 = Convert.ToInt32(pLote);
                             }
-                            pTrx = "UPDATE EstacionXReddePagos SET Lote = " + pLoteRed1.ToString() + ",Secuencia = " + pSecRed1.ToString() + " where Id_Estacion='" + pEstacion + "' and Id_Red=" + pCodigoRed;
+                            pTrx = "UPDATE EstacionXReddePagos SET Lote = " + pLoteRed1.ToString() + ",Secuencia = " + pSecRed1.ToString() + " where Id_Estacion='" + LiteralSql(pEstacion) + "' and Id_Red=" + pCodigoRed;
                         }
                         else
                         {
                             if (pCodigoRed == "  ")
                             {
                                 //protocolo V1
+                                pTrx = " ";
                             }
                             else
                             {
@@ -1465,7 +1474,7 @@ namespace RenraLia
                                         pSecRed1 = Convert.ToInt32(pSencuencia);
                                         pLoteRed1 = Convert.ToInt32(pLote);
                                     }
-                                    pTrx = "UPDATE EstacionXReddePagos SET Lote = " + pLoteRed1.ToString() + ",Secuencia = " + pSecRed1.ToString() + " where Id_Estacion='" + pEstacion + "' and Id_Red=" + pCodigoRed;
+                                    pTrx = "UPDATE EstacionXReddePagos SET Lote = " + pLoteRed1.ToString() + ",Secuencia = " + pSecRed1.ToString() + " where Id_Estacion='" + LiteralSql(pEstacion) + "' and Id_Red=" + pCodigoRed;
                                 }
                                 else
                                 {
@@ -1474,7 +1483,7 @@ namespace RenraLia
                                         pSecRed2 = Convert.ToInt32(pSencuencia);
                                         pLoteRed2 = Convert.ToInt32(pLote);
                                     }
-                                    pTrx = "UPDATE EstacionXReddePagos SET Lote = " + pLoteRed2.ToString() + ",Secuencia = " + pSecRed2.ToString() + " where Id_Estacion='" + pEstacion + "' and Id_Red=" + pCodigoRed;
+                                    pTrx = "UPDATE EstacionXReddePagos SET Lote = " + pLoteRed2.ToString() + ",Secuencia = " + pSecRed2.ToString() + " where Id_Estacion='" + LiteralSql(pEstacion) + "' and Id_Red=" + pCodigoRed;
                                 }
                             }
                         }
@@ -1775,7 +1784,10 @@ namespace RenraLia
                         }
                         else
                         {
-
+                            iCodigo = "99";
+                            iRespuesta = "FALLO CONECTION";
+                            pEstado = iCodigo + iRespuesta;
+                            return pEstado;
                         }
                     }
                 }
@@ -1783,15 +1795,15 @@ namespace RenraLia
             
             if (pVersionPP==2)
             {
-                string pTrx = "UPDATE EstacionXReddePagos SET Lote = " + pLoteRed1.ToString() + ",secuencia = " + pSecRed1.ToString() + " where Id_Estacion='" + pEstacion + "'";
+                string pTrx = "UPDATE EstacionXReddePagos SET Lote = " + pLoteRed1.ToString() + ",secuencia = " + pSecRed1.ToString() + " where Id_Estacion='" + LiteralSql(pEstacion) + "'";
                 pRespuesta = p_ServicioRG.SentenciaSQL(pEstacion, pTrx);
             }
             else
             {
-                string pTrx = "UPDATE EstacionXReddePagos SET Lote = " + pLoteRed1.ToString() + ",secuencia = " + pSecRed1.ToString() + " where Id_Estacion='" + pEstacion + "' and Ruc_Empresa='" + pRuc + "' and Id_Red=1";
+                string pTrx = "UPDATE EstacionXReddePagos SET Lote = " + pLoteRed1.ToString() + ",secuencia = " + pSecRed1.ToString() + " where Id_Estacion='" + LiteralSql(pEstacion) + "' and Ruc_Empresa='" + LiteralSql(pRuc) + "' and Id_Red=1";
                 pRespuesta = p_ServicioRG.SentenciaSQL(pEstacion, pTrx);
                 //
-                pTrx = "UPDATE EstacionXReddePagos SET Lote = " + pLoteRed2.ToString() + ",secuencia = " + pSecRed2.ToString() + " where Id_Estacion='" + pEstacion + "' and Ruc_Empresa='" + pRuc + "' and Id_Red=2";
+                pTrx = "UPDATE EstacionXReddePagos SET Lote = " + pLoteRed2.ToString() + ",secuencia = " + pSecRed2.ToString() + " where Id_Estacion='" + LiteralSql(pEstacion) + "' and Ruc_Empresa='" + LiteralSql(pRuc) + "' and Id_Red=2";
                 pRespuesta = p_ServicioRG.SentenciaSQL(pEstacion, pTrx);
             }
 
@@ -1822,6 +1834,7 @@ namespace RenraLia
             string pLote = null;
             char pCeros = '0';
             char pEspacios = ' ';
+            StreamWriter fileCaptura = null;
 
             string[,] pCaptura = new string[1000, 5];
             int PIndex = 0;
@@ -1867,7 +1880,7 @@ namespace RenraLia
                 {
                     if (iRed == 1)
                     {
-                        StreamWriter fileCaptura = new StreamWriter(pFullPathFilenamed);
+                        fileCaptura = new StreamWriter(pFullPathFilenamed);
                         //
                         foreach (Captura rConjuntoBines in iConjuntoCaptura)
                         {
@@ -1898,7 +1911,7 @@ namespace RenraLia
                         DesarmaMensajeRespuesta(iRespuesta);
                         if (pRspCodigo == "0000")
                         {
-                            StreamWriter fileCaptura = new StreamWriter(pFullPathFilenamed);
+                            fileCaptura = new StreamWriter(pFullPathFilenamed);
 
                             foreach (TCaptura rConjuntoBines in iConjuntoTotalCaptura)
                             {
@@ -1960,6 +1973,7 @@ namespace RenraLia
             }
             catch (Exception ex)
             {
+                if (fileCaptura != null) fileCaptura.Close();
                 return "9908 || PROCESO CAPTURA || " + ex.ToString() + "||";
             }
         }

@@ -293,6 +293,8 @@ namespace ServiciosRG
 
         public string SentenciaSQL(string iEstacion, string iSentencia)
         {
+            // RgFunciones manda " " cuando no hay nada que grabar: como un lote vacio, no hace nada.
+            if (iSentencia.Trim() == "") return Respuesta("0000", "SentenciaSQL", "0 FILAS");
             try
             {
                 return Respuesta("0000", "SentenciaSQL", Ejecutar(iSentencia) + " FILAS");
