@@ -57,7 +57,7 @@ public static class Entorno
                     using (TcpClient Cliente = Escucha.AcceptTcpClient())
                     {
                         NetworkStream s = Cliente.GetStream();
-                        Leer(s, Convert.ToInt32(Leer(s, 4), 16));
+                        PinpadSimulado.Programa.Leer(s, Convert.ToInt32(PinpadSimulado.Programa.Leer(s, 4), 16));
                         byte[] r = CajaPinpad.ProcessData.getFinalData(new[] { Respuesta });
                         s.Write(r, 0, r.Length / 2);
                         Thread.Sleep(300);
@@ -67,13 +67,6 @@ public static class Entorno
                 catch (Exception) { }
         }) { IsBackground = true }.Start();
         return ((IPEndPoint)Escucha.LocalEndpoint).Port;
-    }
-
-    private static string Leer(NetworkStream s, int Largo)
-    {
-        byte[] b = new byte[Largo];
-        for (int n = 0, k = 1; n < Largo && k > 0; n += k) k = s.Read(b, n, Largo - n);
-        return System.Text.Encoding.ASCII.GetString(b);
     }
 
     public static void Tarjeta(string Numero, int TipoHash)

@@ -63,7 +63,7 @@ namespace PinpadSimulado
             return Escucha;
         }
 
-        private static string Leer(NetworkStream NStream, int Largo)
+        public static string Leer(NetworkStream NStream, int Largo)
         {
             byte[] Datos = new byte[Largo];
             int Leidos = 0;
