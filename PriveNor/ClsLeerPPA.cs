@@ -21,17 +21,15 @@ namespace PriveNor
 
         public void CargarArchivo()
         {
-           string pathArchivo = ""; 
-
-            pathArchivo = System.IO.Path.GetDirectoryName(ConfigurationManager.OpenExeConfiguration(GetType().Assembly.Location).FilePath) + "\\CLT.PPA";
+            string pathArchivo = System.IO.Path.GetDirectoryName(ConfigurationManager.OpenExeConfiguration(GetType().Assembly.Location).FilePath) + "\\CLT.PPA";
        
 
             if (VerificarArchivo(pathArchivo))
             {
-                Int32 coc = 0;
+                Int32 NumeroLinea = 0;
                 foreach (string li in File.ReadAllLines(pathArchivo))
                 {
-                    if (coc != 0)
+                    if (NumeroLinea != 0)
                     {
                         Bines.Add(new RegistrosPPA(li));
                     }
@@ -39,7 +37,7 @@ namespace PriveNor
                     {
                         Ver = li;
                     }
-                    coc++;
+                    NumeroLinea++;
                 }
             }
         }
@@ -47,11 +45,11 @@ namespace PriveNor
 
         public RegistrosPPA getRedPPA(int bin)
         {
-            List<RegistrosPPA> tr = Bines.Where(b => ((bin >= b.BinInicial) && (bin <= b.BinFinal))).OrderBy(b => b.Diferencia).ToList();
+            List<RegistrosPPA> Rangos = Bines.Where(b => ((bin >= b.BinInicial) && (bin <= b.BinFinal))).OrderBy(b => b.Diferencia).ToList();
 
-            if (tr.Count > 0)
+            if (Rangos.Count > 0)
             {
-                return tr.First();
+                return Rangos.First();
             }
             else
             {

@@ -83,7 +83,7 @@ namespace PriveNor
             }
             catch (Exception ex)
             {
-                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "CB: Error en proceso: " + ex.Message.ToString(), DateTime.Now, ""));
+                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "CB: Error en proceso: " + ex.Message, DateTime.Now, ""));
                 Respuesta = null;
             }
 
@@ -112,7 +112,7 @@ namespace PriveNor
             }
             catch (Exception ex)
             {
-                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "CT: Error en proceso: " + ex.Message.ToString(), DateTime.Now, ""));
+                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "CT: Error en proceso: " + ex.Message, DateTime.Now, ""));
                 Respuesta = null;
             }
 
@@ -179,7 +179,7 @@ namespace PriveNor
             }
             catch (Exception ex)
             {
-                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "Error en escritura/lectura TCP: " + ex.Message.ToString(), DateTime.Now, ""));
+                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "Error en escritura/lectura TCP: " + ex.Message, DateTime.Now, ""));
             }
             finally
             {
@@ -193,7 +193,7 @@ namespace PriveNor
         {
             // Length in uppercase hex, left-padded to four digits. Past 0xFFFF the result grows to
             // five digits and the prefix widens.
-            return trama.ToString().Length.ToString("X").PadLeft(4, '0');
+            return trama.Length.ToString("X").PadLeft(4, '0');
         }
 
         /// <summary>
@@ -286,7 +286,7 @@ namespace PriveNor
             }
             catch (Exception ex)
             {
-                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "LT: Error en proceso: " + ex.Message.ToString(), DateTime.Now, ""));
+                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "LT: Error en proceso: " + ex.Message, DateTime.Now, ""));
                 Respuesta = null;
             }
 
@@ -312,7 +312,7 @@ namespace PriveNor
             }
             catch (Exception ex)
             {
-                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "PC: Error en proceso: " + ex.Message.ToString(), DateTime.Now, ""));
+                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "PC: Error en proceso: " + ex.Message, DateTime.Now, ""));
                 Respuesta = null;
             }
 
@@ -339,7 +339,7 @@ namespace PriveNor
             }
             catch (Exception ex)
             {
-                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "PA: Error en proceso: " + ex.Message.ToString(), DateTime.Now, ""));
+                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "PA: Error en proceso: " + ex.Message, DateTime.Now, ""));
                 Respuesta = null;
             }
 
@@ -365,7 +365,7 @@ namespace PriveNor
             }
             catch (Exception ex)
             {
-                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "CP: Error en proceso: " + ex.Message.ToString(), DateTime.Now, ""));
+                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "CP: Error en proceso: " + ex.Message, DateTime.Now, ""));
                 Respuesta = null;
             }
 
@@ -391,7 +391,7 @@ namespace PriveNor
             }
             catch (Exception ex)
             {
-                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "PC: Error en proceso: " + ex.Message.ToString(), DateTime.Now, ""));
+                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "PC: Error en proceso: " + ex.Message, DateTime.Now, ""));
                 Respuesta = null;
             }
 
@@ -428,7 +428,7 @@ namespace PriveNor
             }
             catch (Exception ex)
             {
-                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "PP: Error en proceso: " + ex.Message.ToString(), DateTime.Now, ""));
+                _Config.Log().agregarEvento(new LogEventos.Evento(LogEventos.ETipoEvento.Error, "PP: Error en proceso: " + ex.Message, DateTime.Now, ""));
                 Respuesta = null;
             }
 

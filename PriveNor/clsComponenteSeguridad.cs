@@ -10,12 +10,11 @@ namespace PriveNor
 
         public static string Byte2Hex(byte[] formatterContext)
         {
-            int count = formatterContext.Length;
             string tStr = "";
             for (int i = 0; i < formatterContext.Length; i++)
             {
                 byte b = formatterContext[i];
-                tStr = tStr + String.Format("{0:X}", Convert.ToInt32(b)).PadLeft(2, '0');
+                tStr = tStr + String.Format("{0:X}", b).PadLeft(2, '0');
             }
             return tStr;
         }
@@ -62,7 +61,7 @@ namespace PriveNor
         public static string F3DESDencriptarBloque(string sBloqueEncriptado, string keyIzquierda, string keyDerecha)
         {
             string sTextoDesEncriptadoBloque = "";
-            int cantBloques = (int)sBloqueEncriptado.Length / 16;
+            int cantBloques = sBloqueEncriptado.Length / 16;
             for (int i = 0; i < cantBloques; i++)
             {
                 sTextoDesEncriptadoBloque = sTextoDesEncriptadoBloque + F3DESDencriptar
