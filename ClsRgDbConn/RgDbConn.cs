@@ -18,10 +18,8 @@ namespace ClsRgDbConn
 
         private String ObtenerRutaConexion(String iRutaEncriptada)
         {
-            String la = "";
             // Decrypts with the same ClsSecurity instance that GrabaDatabase uses for EncryptKey.
-            la = FuncionesSecurity.DecryptKey(iRutaEncriptada);
-            return la;
+            return FuncionesSecurity.DecryptKey(iRutaEncriptada);
         }
 
         public String RutaConexion
@@ -43,30 +41,30 @@ namespace ClsRgDbConn
         /// </summary>
         public String LeerDatabase(String iRuta, ref String iServer,ref String iDatabase, ref String iUsuario)
         {
-            String la="";
+            String CadenaConexion="";
             // pEstado is overwritten here, so after this call it holds the status of the read, not
             // that of an earlier call.
-            pEstado = LeerConfigAplicacion(iRuta, "APP", "DravetroCadenaConexion", ref la); 
+            pEstado = LeerConfigAplicacion(iRuta, "APP", "DravetroCadenaConexion", ref CadenaConexion); 
             
             // Only the first two characters of the status are compared; "0000" passes, while
             // "ER01" and "ER02" are returned to the caller unchanged.
             if (pEstado.Substring(0, 2) != "00") return pEstado;
             
-            la= FuncionesSecurity.DecryptKey(la);
+            CadenaConexion= FuncionesSecurity.DecryptKey(CadenaConexion);
             // Offsets 7, 9 and 4 are the lengths of "Server=", "Database=" and "Uid=". Each value
             // ends at the next ';', so every key must be present and followed by ';' in the
             // decrypted text, or IndexOf returns -1 and Substring throws.
-            int j = la.IndexOf("Server=");
-            int k = la.IndexOf(";",j);
+            int j = CadenaConexion.IndexOf("Server=");
+            int k = CadenaConexion.IndexOf(";",j);
             // Worked example: in "Server=abc;Database=db;..." j is 0 and k is 10, so 10-7 = 3
             // characters give "abc".
-            iServer = la.Substring(j+7,k-(j+7));
-            j = la.IndexOf("Database=");
-            k = la.IndexOf(";", j);
-            iDatabase = la.Substring(j+9, k - (j+9));
-            j = la.IndexOf("Uid=");
-            k = la.IndexOf(";", j);
-            iUsuario = la.Substring(j+4, k - (j+4));
+            iServer = CadenaConexion.Substring(j+7,k-(j+7));
+            j = CadenaConexion.IndexOf("Database=");
+            k = CadenaConexion.IndexOf(";", j);
+            iDatabase = CadenaConexion.Substring(j+9, k - (j+9));
+            j = CadenaConexion.IndexOf("Uid=");
+            k = CadenaConexion.IndexOf(";", j);
+            iUsuario = CadenaConexion.Substring(j+4, k - (j+4));
             
             return "0000||LeerDatabase||EJECUCION EXITOSA||";
 
@@ -78,14 +76,14 @@ namespace ClsRgDbConn
         /// </summary>
         public String GrabaDatabase(String iRuta, String iServer, String iDatabase, String iUsuario, String iPassword)
         {
-            String la = "";
+            String CadenaConexion = "";
             // The trailing ';' after Pwd keeps the format LeerDatabase expects, where every value,
             // the last one included, is closed by ';'.
-            la= "Server="+iServer+";Database="+iDatabase+";Uid="+iUsuario+";Pwd="+iPassword+";";
-            la = FuncionesSecurity.EncryptKey(la);
+            CadenaConexion= "Server="+iServer+";Database="+iDatabase+";Uid="+iUsuario+";Pwd="+iPassword+";";
+            CadenaConexion = FuncionesSecurity.EncryptKey(CadenaConexion);
             // The whole encrypted text is written as one appSettings entry, not into
             // connectionStrings, so LeerDatabase must read it back from "APP".
-            pEstado = GrabarConfigAplicacion(iRuta, "APP", "DravetroCadenaConexion",ref la);
+            pEstado = GrabarConfigAplicacion(iRuta, "APP", "DravetroCadenaConexion",ref CadenaConexion);
 
             if (pEstado.Substring(0, 2) != "00") return pEstado;
 
@@ -101,11 +99,10 @@ namespace ClsRgDbConn
         /// si es APP  o  si es ConfigApp</param>
         public String LeerConfigAplicacion(String iRuta, String config, String key, ref String dato)
         {
-            String lrs = "0000||LeerConfigAplicacion||OK||";
+            String Respuesta = "0000||LeerConfigAplicacion||OK||";
 
             ExeConfigurationFileMap fileMap = new ExeConfigurationFileMap();
             fileMap.ExeConfigFilename = iRuta;
-            Configuration myDllConfig = ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
             
             // The file is read fresh on every call, so edits saved by GrabarConfigAplicacion are
             // seen by the next read.
@@ -122,7 +119,7 @@ namespace ClsRgDbConn
                 }
                 catch (Exception ex)
                 {
-                    lrs="ER01||Error en archivo de configuracion [ "
+                    Respuesta="ER01||Error en archivo de configuracion [ "
                         +"||"+config+ " ] - [ " + key + " ] Puede ser que el archivo de configuracion no exista o no este bien configurado [ " +
                         ex.Source + " ] - [ " + ex.Message + " ] - [ " + ex.StackTrace + " ]||";
                 }
@@ -139,12 +136,12 @@ namespace ClsRgDbConn
                 catch (Exception ex)
                 {
 
-                    lrs = "ER02||Error en archivo de configuracion ||"
+                    Respuesta = "ER02||Error en archivo de configuracion ||"
                         + "[ " + config + " ] - [ " + key + " ] Puede ser que el archivo de configuracion no exista o no este bien configurado [ " +
                         ex.Source + " ] - [ " + ex.Message + " ] - [ " + ex.StackTrace + " ]||";
                 }
             }
-            return lrs;
+            return Respuesta;
         }
 
         /// <summary>
