@@ -114,8 +114,8 @@ namespace RenraLia
         public string EstablecerServicio(string iRuta)
         {
             BasicHttpBinding binding = new BasicHttpBinding();
-            binding.MaxReceivedMessageSize = 2147483647;
-            binding.MaxBufferSize = 2147483647;
+            binding.MaxReceivedMessageSize = int.MaxValue;
+            binding.MaxBufferSize = int.MaxValue;
             EndpointAddress endpointAddress = new EndpointAddress(iRuta);
             p_ServicioRG = new ServiciosRGClient(binding, endpointAddress);
             return "ok";
@@ -585,14 +585,14 @@ namespace RenraLia
             {
                 RangoBines[nrobines, 0] = iConjuntoBines[nrobines].BinInicial.ToString();
                 RangoBines[nrobines, 1] = iConjuntoBines[nrobines].BinFinal.ToString();
-                RangoBines[nrobines, 2] = Convert.ToString(String.Format("{0:0}", Convert.ToInt32(iConjuntoBines[nrobines].RedCorriente)));
-                RangoBines[nrobines, 3] = Convert.ToString(String.Format("{0:0}", Convert.ToInt32(iConjuntoBines[nrobines].RedDiferido)));
+                RangoBines[nrobines, 2] = String.Format("{0:0}", iConjuntoBines[nrobines].RedCorriente);
+                RangoBines[nrobines, 3] = String.Format("{0:0}", iConjuntoBines[nrobines].RedDiferido);
                 RangoBines[nrobines, 4] = iConjuntoBines[nrobines].TTarjeta.ToString();
 
-                pCadenaBin = Convert.ToString(String.Format("{0:000000}", iConjuntoBines[nrobines].BinInicial))+
-                            Convert.ToString(String.Format("{0:000000}", iConjuntoBines[nrobines].BinFinal))+
-                            Convert.ToString(String.Format("{0:00}", Convert.ToInt32(iConjuntoBines[nrobines].RedCorriente))) +
-                            Convert.ToString(Convert.ToString(String.Format("{0:00}", Convert.ToInt32(iConjuntoBines[nrobines].RedDiferido))) + iConjuntoBines[nrobines].TTarjeta.ToString());
+                pCadenaBin = String.Format("{0:000000}", iConjuntoBines[nrobines].BinInicial)+
+                            String.Format("{0:000000}", iConjuntoBines[nrobines].BinFinal)+
+                            String.Format("{0:00}", iConjuntoBines[nrobines].RedCorriente) +
+                            String.Format("{0:00}", iConjuntoBines[nrobines].RedDiferido) + iConjuntoBines[nrobines].TTarjeta.ToString();
 
                 //Grabar en un Archivo txt estos bines
                 fileBin.WriteLine(pCadenaBin);
@@ -694,7 +694,7 @@ namespace RenraLia
                 pTrama += pHostSRed2 + new string(' ', 15 - pHostSRed2.Length);
                 pTrama += pPortSRed2.ToString() + new string(' ', 6 - Convert.ToString(pPortSRed2).Length);
 
-                pTrama += new string(' ', 1 * 6);
+                pTrama += new string(' ', 6);
                 pRespuesta = mienvio.Envio_requerimientoPinpad(null, pPuertoPinpad, pTimeoutPinpad, pTrama, pRutaBines, pLogEstacion);
             }
             else
@@ -831,7 +831,6 @@ namespace RenraLia
                 {
                     PriveNor.LAN Objeto = new PriveNor.LAN(cfg);
                     PriveNor.RespuestaLecturaTarjeta rlt;
-                    PriveNor.EnvioLecturaTarjeta elt = new PriveNor.EnvioLecturaTarjeta();
 
                     rlt = Objeto.LecturaTarjeta();
                     //
@@ -870,7 +869,6 @@ namespace RenraLia
                         }
                         if (pEstado.Substring(6, 2) == "00")
                         {
-                            string hashRecived = pEstado.Substring(pEstado.Length - 32);
                             iTarjeta = pEstado.Substring(10, 25);
                             iFecVen = pEstado.Substring(35, 4);
                             iTrack = pEstado.Substring(39, 40);
@@ -928,7 +926,6 @@ namespace RenraLia
                 {
                     PriveNor.LAN Objeto = new PriveNor.LAN(cfg);
                     PriveNor.RespuestaConsultaTarjeta rct;
-                    PriveNor.EnvioConsultaTarjeta ect = new PriveNor.EnvioConsultaTarjeta();
 
                     rct = Objeto.ConsultaTarjeta();
                     //
@@ -1132,8 +1129,8 @@ namespace RenraLia
                 //
                 string pOperacion = order[0] = "PP";
                 //
-                pOperacion += Convert.ToString(String.Format("{0:00}", iTipoTran));
-                order[1] = Convert.ToString(String.Format("{0:00}", iTipoTran));
+                pOperacion += String.Format("{0:00}", iTipoTran);
+                order[1] = String.Format("{0:00}", iTipoTran);
                 //Selecciona Adquirente
                 //
                 if (pVersionPP == 3)
@@ -1155,8 +1152,8 @@ namespace RenraLia
                 pOperacion += pRed;
                 order[2] = pRed;
                 //
-                pOperacion += Convert.ToString(String.Format("{0:00}", iTipoCompra));
-                order[3] = Convert.ToString(String.Format("{0:00}", iTipoCompra));
+                pOperacion += String.Format("{0:00}", iTipoCompra);
+                order[3] = String.Format("{0:00}", iTipoCompra);
                 if (iTipoCompra == 0)
                 {
                     pOperacion = pOperacion + new string(' ', 4); ;
@@ -1165,8 +1162,8 @@ namespace RenraLia
                 }
                 else
                 {
-                    pOperacion += Convert.ToString(String.Format("{0:00}", iCuota));
-                    order[4] = Convert.ToString(String.Format("{0:00}", iCuota));
+                    pOperacion += String.Format("{0:00}", iCuota);
+                    order[4] = String.Format("{0:00}", iCuota);
                     order[5] = new string('0', 2);
                     pOperacion = pOperacion + new string(' ', 2);
 
@@ -1176,14 +1173,14 @@ namespace RenraLia
                 pOperacion += new string(' ', 1); ;
                 order[6] = new string(' ', 1);
                 //
-                pOperacion += Convert.ToString(String.Format("{0:000000000000}", iMontoTotal * 100));
-                order[7] = Convert.ToString(String.Format("{0:000000000000}", iMontoTotal * 100));
-                pOperacion += Convert.ToString(String.Format("{0:000000000000}", iBase12 * 100));
-                order[8] = Convert.ToString(String.Format("{0:000000000000}", iBase12 * 100));
-                pOperacion += Convert.ToString(String.Format("{0:000000000000}", iBase0 * 100));
-                order[9] = Convert.ToString(String.Format("{0:000000000000}", iBase0 * 100));
-                pOperacion += Convert.ToString(String.Format("{0:000000000000}", iIva * 100));
-                order[10] = Convert.ToString(String.Format("{0:000000000000}", iIva * 100));
+                pOperacion += String.Format("{0:000000000000}", iMontoTotal * 100);
+                order[7] = String.Format("{0:000000000000}", iMontoTotal * 100);
+                pOperacion += String.Format("{0:000000000000}", iBase12 * 100);
+                order[8] = String.Format("{0:000000000000}", iBase12 * 100);
+                pOperacion += String.Format("{0:000000000000}", iBase0 * 100);
+                order[9] = String.Format("{0:000000000000}", iBase0 * 100);
+                pOperacion += String.Format("{0:000000000000}", iIva * 100);
+                order[10] = String.Format("{0:000000000000}", iIva * 100);
                 if (iServicio == 0)
                 {
                     pOperacion = pOperacion + new string(' ', 12); ;
@@ -1191,8 +1188,8 @@ namespace RenraLia
                 }
                 else
                 {
-                    pOperacion += Convert.ToString(String.Format("{0:000000000000}", iServicio * 100));
-                    order[11] = Convert.ToString(String.Format("{0:000000000000}", iServicio * 100));
+                    pOperacion += String.Format("{0:000000000000}", iServicio * 100);
+                    order[11] = String.Format("{0:000000000000}", iServicio * 100);
                 }
                 if (iPropina == 0)
                 {
@@ -1201,8 +1198,8 @@ namespace RenraLia
                 }
                 else
                 {
-                    pOperacion += Convert.ToString(String.Format("{0:000000000000}", iPropina * 100));
-                    order[12] = Convert.ToString(String.Format("{0:000000000000}", iPropina * 100));
+                    pOperacion += String.Format("{0:000000000000}", iPropina * 100);
+                    order[12] = String.Format("{0:000000000000}", iPropina * 100);
                 }
 
                 pOperacion = pOperacion + new string(' ', 12);
@@ -1212,12 +1209,12 @@ namespace RenraLia
                     pOperacion = pOperacion + new string(' ', 6);
                     //
                     order[14] = new string(' ', 6);
-                    iHoraAnul = Convert.ToString(String.Format("{0:000000}", System.DateTime.Now.ToString("HHmmss")));
-                    order[15] = Convert.ToString(String.Format("{0:000000}", System.DateTime.Now.ToString("HHmmss")));
-                    pOperacion += Convert.ToString(String.Format("{0:000000}", System.DateTime.Now.ToString("HHmmss")));
-                    iFechaAnul = Convert.ToString(String.Format("{0:000000}", System.DateTime.Today.ToString("yyyyMMdd")));
-                    order[16] = Convert.ToString(String.Format("{0:000000}", System.DateTime.Today.ToString("yyyyMMdd")));
-                    pOperacion += Convert.ToString(String.Format("{0:000000}", System.DateTime.Today.ToString("yyyyMMdd")));
+                    iHoraAnul = String.Format("{0:000000}", System.DateTime.Now.ToString("HHmmss"));
+                    order[15] = String.Format("{0:000000}", System.DateTime.Now.ToString("HHmmss"));
+                    pOperacion += String.Format("{0:000000}", System.DateTime.Now.ToString("HHmmss"));
+                    iFechaAnul = String.Format("{0:000000}", System.DateTime.Today.ToString("yyyyMMdd"));
+                    order[16] = String.Format("{0:000000}", System.DateTime.Today.ToString("yyyyMMdd"));
+                    pOperacion += String.Format("{0:000000}", System.DateTime.Today.ToString("yyyyMMdd"));
                     pOperacion = pOperacion + new string(' ', 6);
                     order[17] = new string(' ', 6);
                 }
@@ -1225,12 +1222,12 @@ namespace RenraLia
                 {
                     if (iTipoTran == 3)
                     {
-                        pOperacion += Convert.ToString(String.Format("{0:000000}", iSecuencia));
-                        order[14] = Convert.ToString(String.Format("{0:000000}", iSecuencia));
-                        pOperacion += Convert.ToString(String.Format("{0:000000}", iHoraAnul));
-                        order[15] = Convert.ToString(String.Format("{0:000000}", iHoraAnul));
-                        pOperacion += Convert.ToString(String.Format("{0:000000}", iFechaAnul));
-                        order[16] = Convert.ToString(String.Format("{0:000000}", iFechaAnul));
+                        pOperacion += String.Format("{0:000000}", iSecuencia);
+                        order[14] = String.Format("{0:000000}", iSecuencia);
+                        pOperacion += String.Format("{0:000000}", iHoraAnul);
+                        order[15] = String.Format("{0:000000}", iHoraAnul);
+                        pOperacion += String.Format("{0:000000}", iFechaAnul);
+                        order[16] = String.Format("{0:000000}", iFechaAnul);
                         pOperacion += iAprobacion;
                         order[17] = iAprobacion;
                     }
@@ -1238,10 +1235,10 @@ namespace RenraLia
                     {
                         pOperacion = pOperacion + new string(' ', 6);
                         order[14] = new string(' ', 6);
-                        pOperacion += Convert.ToString(String.Format("{0:000000}", iHoraAnul));
-                        order[15] = Convert.ToString(String.Format("{0:000000}", iHoraAnul));
-                        pOperacion += Convert.ToString(String.Format("{0:000000}", iFechaAnul));
-                        order[16] = Convert.ToString(String.Format("{0:000000}", iFechaAnul));
+                        pOperacion += String.Format("{0:000000}", iHoraAnul);
+                        order[15] = String.Format("{0:000000}", iHoraAnul);
+                        pOperacion += String.Format("{0:000000}", iFechaAnul);
+                        order[16] = String.Format("{0:000000}", iFechaAnul);
                         pOperacion = pOperacion + new string(' ', 6);
                         order[17] = new string(' ', 6);
 
@@ -1318,74 +1315,73 @@ namespace RenraLia
                         cfg = new PriveNor.LANConfig(pPinpadIP, pPuertoPP, pTimeoutPinpad, pMidRed1, pTidRed1, pEstacion, pVersionPP, pVersionEnc);
                         PriveNor.LAN Objeto = new PriveNor.LAN(pPinpadIP, pPuertoPP, pTimeoutPinpad, pMidRed1, pTidRed1, pEstacion, pVersionPP, pVersionEnc);
 
-                        PriveNor.RespuestaProcesoPago rlt = null;
-                        PriveNor.EnvioProcesoPago elt = new PriveNor.EnvioProcesoPago();
-                        elt.TipoTransaccion = Convert.ToString(iTipoTran);
-                        elt.RedAdquirente = pRed;
-                        elt.MID = pMidRed1;
-                        elt.TID = pTidRed1;
-                        elt.CodigoDiferido = Convert.ToString(iTipoCompra);
-                        elt.PlazoDiferido = Convert.ToString(iCuota);
-                        elt.MesesGracia = Convert.ToString(0);
+                        PriveNor.RespuestaProcesoPago rpp = null;
+                        PriveNor.EnvioProcesoPago epp = new PriveNor.EnvioProcesoPago();
+                        epp.TipoTransaccion = Convert.ToString(iTipoTran);
+                        epp.RedAdquirente = pRed;
+                        epp.MID = pMidRed1;
+                        epp.TID = pTidRed1;
+                        epp.CodigoDiferido = Convert.ToString(iTipoCompra);
+                        epp.PlazoDiferido = Convert.ToString(iCuota);
+                        epp.MesesGracia = Convert.ToString(0);
                         //
-                        elt.MontoTotal = Convert.ToString(String.Format("{0:000000000000}", iMontoTotal * 100));
-                        elt.Base0 = Convert.ToString(String.Format("{0:000000000000}", iBase0 * 100));
-                        elt.BaseImponible = Convert.ToString(String.Format("{0:000000000000}", iBase12 * 100));
-                        elt.IVA = Convert.ToString(String.Format("{0:000000000000}", iIva * 100));
+                        epp.MontoTotal = String.Format("{0:000000000000}", iMontoTotal * 100);
+                        epp.Base0 = String.Format("{0:000000000000}", iBase0 * 100);
+                        epp.BaseImponible = String.Format("{0:000000000000}", iBase12 * 100);
+                        epp.IVA = String.Format("{0:000000000000}", iIva * 100);
                         if (iServicio == 0)
                         {
                             
-                            elt.Servicio = new string(' ', 12);
+                            epp.Servicio = new string(' ', 12);
                         }
                         else
                         {
-                            elt.Servicio = Convert.ToString(String.Format("{0:000000000000}", iServicio * 100));
+                            epp.Servicio = String.Format("{0:000000000000}", iServicio * 100);
                         }
                         if (iPropina == 0)
                         {
-                            elt.Propina = new string(' ', 12);
+                            epp.Propina = new string(' ', 12);
                         }
                         else
                         {
-                            elt.Propina = Convert.ToString(String.Format("{0:000000000000}", iPropina * 100));
+                            epp.Propina = String.Format("{0:000000000000}", iPropina * 100);
                         }
-                        elt.Referencia = Convert.ToString(iSecuencia);
-                        elt.Autorizacion = iAprobacion;
+                        epp.Referencia = Convert.ToString(iSecuencia);
+                        epp.Autorizacion = iAprobacion;
 
-                        rlt = Objeto.ProcesoPago(elt);
+                        rpp = Objeto.ProcesoPago(epp);
                         //
-                        pRespuesta =rlt.CodigoRespuesta + rlt.MensajeRespuestaAut;
                         pRespuesta = "PP";
-                        pRespuesta += rlt.CodigoRespuesta; //pCodigo;
-                        pRespuesta += rlt.RedAdquirente;  //pRed;
-                        pRespuesta += rlt.CodigoRespuestaAut; //pCodRespuesta;
-                        pRespuesta += rlt.MensajeRespuestaAut; //pMensaje;
-                        pRespuesta += rlt.Referencia; //pSencuencia;
-                        pRespuesta += rlt.Lote; //pLote;
-                        pRespuesta += rlt.Hora; //pHora;
-                        pRespuesta += rlt.Fecha; //pFecha;
-                        pRespuesta += rlt.Autorizacion; //pAutorizacion;
-                        pRespuesta += rlt.TID; //pTerminal;
-                        pRespuesta += rlt.MID; //pComercio;
-                        pRespuesta += rlt.Interes; //pInteres
-                        pRespuesta += rlt.Publicidad; //pPromocion;
-                        pRespuesta += rlt.CodigoAdquirente; //pCodAdq;
-                        pRespuesta += rlt.NombreAdquirente; //pAdq;
-                        pRespuesta += rlt.Filler1;
-                        pRespuesta += rlt.ModoLectura; //pModo;
-                        pRespuesta += rlt.TarjetaHabiente; //pNombre;
-                        pRespuesta += rlt.MontoFijo;// pMontoFijo;
-                        pRespuesta += rlt.AplicacionEMV; //   pEmv1;
+                        pRespuesta += rpp.CodigoRespuesta; //pCodigo;
+                        pRespuesta += rpp.RedAdquirente;  //pRed;
+                        pRespuesta += rpp.CodigoRespuestaAut; //pCodRespuesta;
+                        pRespuesta += rpp.MensajeRespuestaAut; //pMensaje;
+                        pRespuesta += rpp.Referencia; //pSencuencia;
+                        pRespuesta += rpp.Lote; //pLote;
+                        pRespuesta += rpp.Hora; //pHora;
+                        pRespuesta += rpp.Fecha; //pFecha;
+                        pRespuesta += rpp.Autorizacion; //pAutorizacion;
+                        pRespuesta += rpp.TID; //pTerminal;
+                        pRespuesta += rpp.MID; //pComercio;
+                        pRespuesta += rpp.Interes; //pInteres
+                        pRespuesta += rpp.Publicidad; //pPromocion;
+                        pRespuesta += rpp.CodigoAdquirente; //pCodAdq;
+                        pRespuesta += rpp.NombreAdquirente; //pAdq;
+                        pRespuesta += rpp.Filler1;
+                        pRespuesta += rpp.ModoLectura; //pModo;
+                        pRespuesta += rpp.TarjetaHabiente; //pNombre;
+                        pRespuesta += rpp.MontoFijo;// pMontoFijo;
+                        pRespuesta += rpp.AplicacionEMV; //   pEmv1;
                         //
-                        pRespuesta += rlt.AID; //   pEmv2;
-                        pRespuesta += rlt.Criptograma; //   pEmv3;
-                        pRespuesta += rlt.PIN; //   pPin;
-                        pRespuesta += rlt.ARQC; //   pArqc;
-                        pRespuesta += rlt.TVR;
-                        pRespuesta += rlt.TSI;
-                        pRespuesta += rlt.NumeroTajeta; //   pTarjeta;
-                        pRespuesta += rlt.FechaVencimiento; //   pFecVen;
-                        pRespuesta += rlt.NumerTarjetaEncriptado; //   pTrack;
+                        pRespuesta += rpp.AID; //   pEmv2;
+                        pRespuesta += rpp.Criptograma; //   pEmv3;
+                        pRespuesta += rpp.PIN; //   pPin;
+                        pRespuesta += rpp.ARQC; //   pArqc;
+                        pRespuesta += rpp.TVR;
+                        pRespuesta += rpp.TSI;
+                        pRespuesta += rpp.NumeroTajeta; //   pTarjeta;
+                        pRespuesta += rpp.FechaVencimiento; //   pFecVen;
+                        pRespuesta += rpp.NumerTarjetaEncriptado; //   pTrack;
                         pRespuesta += new string(' ', 27);
 
                     }
@@ -1431,7 +1427,7 @@ namespace RenraLia
                     if (iTipoTran < 4)
                     {
                         ///Grabar Base de TRX
-                        pTrx = "insert into Captura values ('" + LiteralSql(pComercio) + "','" + LiteralSql(pTerminal) + "','" + LiteralSql(pFecha) + "','" + LiteralSql(pHora) + "','" + LiteralSql(pSencuencia) + "','" + LiteralSql(pAutorizacion) + "','" + LiteralSql(pLote) + "','" + Convert.ToString(String.Format("{0:0000000000000}", iMontoTotal * 100)) + "','" + LiteralSql(pModo.Substring(1, 1)) + "','" + Convert.ToString(String.Format("{0:00}", iTipoCompra)) + "','" + Convert.ToString(String.Format("{0:00}", iCuota)) + "','" + Convert.ToString(String.Format("{0:0000000000000}", iIva * 100)) + "','" + Convert.ToString(String.Format("{0:0000000000000}", iServicio * 100)) + "','" + Convert.ToString(String.Format("{0:0000000000000}", iPropina * 100)) + "','" + Convert.ToString(String.Format("{0:0000000000000}", pInteres * 100)) + "','" + Convert.ToString(String.Format("{0:0000000000000}", pMontoFijo * 100)) + "','" + Convert.ToString(String.Format("{0:0000000000000}", 0)) + "','" + Convert.ToString(String.Format("{0:0000000000000}", 0)) + "','" + Convert.ToString(String.Format("{0:0000000000000}", 0)) + "','" + Convert.ToString(String.Format("{0:0000000000000}", iBase0 * 100)) + "','" + Convert.ToString(String.Format("{0:0000000000000}", iBase12 * 100)) + "','" + LiteralSql(pOperacion) + "','" + LiteralSql(pRespuesta) + "','" + "G','" + Convert.ToString(String.Format("{0:00}", iTipoTran)) + "','" + LiteralSql(pRespuesta.Substring(6, 2)) + "','" + LiteralSql(pSencuencia) + "','" + LiteralSql(pCodigoRed) + "','" + LiteralSql(pCodAdq) + "','" + LiteralSql(pAdq) + "','" + LiteralSql(pMarca) + "'," + pModo + ",'" + LiteralSql(pTarjeta) + "','" + LiteralSql(pFecVen) + "','N','" + LiteralSql(pEstacion.Trim().ToUpper()) + "', NEWID(),NULL)";
+                        pTrx = "insert into Captura values ('" + LiteralSql(pComercio) + "','" + LiteralSql(pTerminal) + "','" + LiteralSql(pFecha) + "','" + LiteralSql(pHora) + "','" + LiteralSql(pSencuencia) + "','" + LiteralSql(pAutorizacion) + "','" + LiteralSql(pLote) + "','" + String.Format("{0:0000000000000}", iMontoTotal * 100) + "','" + LiteralSql(pModo.Substring(1, 1)) + "','" + String.Format("{0:00}", iTipoCompra) + "','" + String.Format("{0:00}", iCuota) + "','" + String.Format("{0:0000000000000}", iIva * 100) + "','" + String.Format("{0:0000000000000}", iServicio * 100) + "','" + String.Format("{0:0000000000000}", iPropina * 100) + "','" + String.Format("{0:0000000000000}", pInteres * 100) + "','" + String.Format("{0:0000000000000}", pMontoFijo * 100) + "','" + String.Format("{0:0000000000000}", 0) + "','" + String.Format("{0:0000000000000}", 0) + "','" + String.Format("{0:0000000000000}", 0) + "','" + String.Format("{0:0000000000000}", iBase0 * 100) + "','" + String.Format("{0:0000000000000}", iBase12 * 100) + "','" + LiteralSql(pOperacion) + "','" + LiteralSql(pRespuesta) + "','" + "G','" + String.Format("{0:00}", iTipoTran) + "','" + LiteralSql(pRespuesta.Substring(6, 2)) + "','" + LiteralSql(pSencuencia) + "','" + LiteralSql(pCodigoRed) + "','" + LiteralSql(pCodAdq) + "','" + LiteralSql(pAdq) + "','" + LiteralSql(pMarca) + "'," + pModo + ",'" + LiteralSql(pTarjeta) + "','" + LiteralSql(pFecVen) + "','N','" + LiteralSql(pEstacion.Trim().ToUpper()) + "', NEWID(),NULL)";
 
                         try
                         {
@@ -1541,8 +1537,8 @@ namespace RenraLia
 
                 if (iCodRespuesta != "00")
                 {
-                    iHora = Convert.ToString(String.Format("{0:000000}", System.DateTime.Now.ToString("HHmmss")));
-                    iFecha = Convert.ToString(String.Format("{0:000000}", System.DateTime.Today.ToString("yyyyMMdd")));
+                    iHora = String.Format("{0:000000}", System.DateTime.Now.ToString("HHmmss"));
+                    iFecha = String.Format("{0:000000}", System.DateTime.Today.ToString("yyyyMMdd"));
                 }
 
                 iTerminal = Mensaje.Substring(60, 8);
@@ -1671,17 +1667,17 @@ namespace RenraLia
             pLoteRed1 += 1;
             pLoteRed2 += 1;
             //loteRed1
-            pOperacion += Convert.ToString(String.Format("{0:000000}", pLoteRed1));
-            order[3] = Convert.ToString(String.Format("{0:000000}", pLoteRed1));
+            pOperacion += String.Format("{0:000000}", pLoteRed1);
+            order[3] = String.Format("{0:000000}", pLoteRed1);
             //sec1
-            pOperacion += Convert.ToString(String.Format("{0:000000}", pSecRed1));
-            order[4] = Convert.ToString(String.Format("{0:000000}", pSecRed1));
+            pOperacion += String.Format("{0:000000}", pSecRed1);
+            order[4] = String.Format("{0:000000}", pSecRed1);
             //lote2
-            pOperacion += Convert.ToString(String.Format("{0:000000}", pLoteRed2));
-            order[1] = Convert.ToString(String.Format("{0:000000}", pLoteRed2));
+            pOperacion += String.Format("{0:000000}", pLoteRed2);
+            order[1] = String.Format("{0:000000}", pLoteRed2);
             //sec2
-            pOperacion += Convert.ToString(String.Format("{0:000000}", pSecRed2));
-            order[2] = Convert.ToString(String.Format("{0:000000}", pSecRed2));
+            pOperacion += String.Format("{0:000000}", pSecRed2);
+            order[2] = String.Format("{0:000000}", pSecRed2);
             //
             pOperacion = pOperacion + pMidRed1 + new string(' ', 15 - pMidRed1.Length);
             pOperacion = pOperacion + pTidRed1.ToUpper() + new string(' ', 8 - pTidRed1.Length);
@@ -1830,7 +1826,6 @@ namespace RenraLia
             string Filename = "";
             string PIDd = null;
             string PMid = null;
-            string pTid = null;
             string pLote = null;
             char pCeros = '0';
             char pEspacios = ' ';
@@ -1856,7 +1851,7 @@ namespace RenraLia
             {
                 while (Filename == "")
                 {
-                    pFullPathFilenamed = pTargetPathd + @"\" + @"T05DDIF" + System.Convert.ToString(String.Format("{0:0000}", secuencia)) + "_" + System.DateTime.Now.ToString("yyyyMMdd") + ".TXT";
+                    pFullPathFilenamed = pTargetPathd + @"\" + @"T05DDIF" + String.Format("{0:0000}", secuencia) + "_" + System.DateTime.Now.ToString("yyyyMMdd") + ".TXT";
                     if (System.IO.File.Exists(pFullPathFilenamed))
                     {
                         secuencia++;
@@ -1894,7 +1889,7 @@ namespace RenraLia
 
                             fileCaptura.WriteLine("2" + iConjuntoCaptura[nrocaptura].TID.ToString() + iConjuntoCaptura[nrocaptura].FECHA.ToString().Substring(2, 6) +
                                 iConjuntoCaptura[nrocaptura].HORA.ToString() + iConjuntoCaptura[nrocaptura].REFERENCIA.ToString() + iConjuntoCaptura[nrocaptura].AUTORIZACION.ToString() +
-                                iConjuntoCaptura[nrocaptura].LOTE.ToString() + Convert.ToString(String.Format("{0:0000000000000}", iConjuntoCaptura[nrocaptura].MONTO)) + "1" +
+                                iConjuntoCaptura[nrocaptura].LOTE.ToString() + String.Format("{0:0000000000000}", iConjuntoCaptura[nrocaptura].MONTO) + "1" +
                                 iConjuntoCaptura[nrocaptura].TIPOCREDITO.ToString() + iConjuntoCaptura[nrocaptura].CUOTAS.ToString() + iConjuntoCaptura[nrocaptura].IVA.ToString() +
                                 iConjuntoCaptura[nrocaptura].SERVICIO.ToString() + iConjuntoCaptura[nrocaptura].PROPINA.ToString() + iConjuntoCaptura[nrocaptura].INTERES.ToString() +
                                 iConjuntoCaptura[nrocaptura].MONTOFIJO.ToString() + iConjuntoCaptura[nrocaptura].ICE.ToString() + iConjuntoCaptura[nrocaptura].OTROSIMPUESTOS.ToString() +
@@ -1902,7 +1897,7 @@ namespace RenraLia
                                 );
                             nrocaptura++;
                         }
-                        fileCaptura.WriteLine("9" + System.DateTime.Now.ToString("yyMMdd") + Convert.ToString(String.Format("{0:000000}", nroregistros)) + new string(' ', 187));
+                        fileCaptura.WriteLine("9" + System.DateTime.Now.ToString("yyMMdd") + String.Format("{0:000000}", nroregistros) + new string(' ', 187));
                         fileCaptura.Close();
                     }
                     else
@@ -1959,7 +1954,7 @@ namespace RenraLia
                                   iConjuntoCaptura[nrocaptura].CUOTAS.ToString().PadLeft(2, pCeros) + iConjuntoCaptura[nrocaptura].TIPOLECTURA.ToString() + "840" +
                                   iConjuntoCaptura[nrocaptura].IVA.ToString() + iConjuntoCaptura[nrocaptura].SERVICIO.ToString() + iConjuntoCaptura[nrocaptura].PROPINA.ToString() +
                                   iConjuntoCaptura[nrocaptura].INTERES.ToString() + iConjuntoCaptura[nrocaptura].MONTOFIJO.ToString() + "00000000O" +
-                                  Convert.ToString(iConjuntoCaptura[nrocaptura].CODRESP.ToString()) + "2CREDIMATIC01            " + iConjuntoCaptura[nrocaptura].BASE12.ToString() + iConjuntoCaptura[nrocaptura].BASE0.ToString());
+                                  iConjuntoCaptura[nrocaptura].CODRESP.ToString() + "2CREDIMATIC01            " + iConjuntoCaptura[nrocaptura].BASE12.ToString() + iConjuntoCaptura[nrocaptura].BASE0.ToString());
                                 nrocaptura = nrocaptura + 1;
                             }
                             cadena = "TN" + System.DateTime.Now.ToString("yyyyMMdd") + pLote.PadLeft(6, pCeros) + Convert.ToString(pnrocontrol).PadLeft(6, pCeros) + Convert.ToString(Convert.ToInt32(pCaptura[PIndex, 4]) + 2).PadLeft(6, pCeros);
