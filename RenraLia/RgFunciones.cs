@@ -747,11 +747,11 @@ namespace RenraLia
                         order[13] = CajaPinpad.ProcessData.padright(CifradoTrama.getHash(), 32, ' ');
                         byte[] sendingData;
                         sendingData = ProcessData.getFinalData(order);
-                        var sendingDataBitConverter = ProcessData.hex2AsciiStr(ProcessData.byte2hex(sendingData));
+                        var sendingDataText = ProcessData.hex2AsciiStr(ProcessData.byte2hex(sendingData));
                         if (pLogEstacion == 1)
                         {
                             GrabarLog("Se Envía Información para Configuracion al dispositivo Pinpad");
-                            GrabarLog(sendingDataBitConverter);
+                            GrabarLog(sendingDataText);
                         }
                         if (Conexion.Connectar(pPinpadIP, pPuertoPP, sendingData, pTimeoutPinpad))
                         {
@@ -852,11 +852,11 @@ namespace RenraLia
 
                     byte[] sendingData;
                     sendingData = ProcessData.getFinalData(order);
-                    var sendingDataBitConverter = ProcessData.hex2AsciiStr(ProcessData.byte2hex(sendingData));
+                    var sendingDataText = ProcessData.hex2AsciiStr(ProcessData.byte2hex(sendingData));
                     if (pLogEstacion == 1)
                     {
                         GrabarLog("Se Envía Información para Lectura de Tarjeta al dispositivo Pinpad");
-                        GrabarLog(sendingDataBitConverter);
+                        GrabarLog(sendingDataText);
                     }
                     if (Conexion.Connectar(pPinpadIP, pPuertoPP, sendingData, pTimeoutPinpad))
                     {
@@ -944,11 +944,11 @@ namespace RenraLia
 
                     byte[] sendingData;
                     sendingData = ProcessData.getFinalData(order);
-                    var sendingDataBitConverter = ProcessData.hex2AsciiStr(ProcessData.byte2hex(sendingData));
+                    var sendingDataText = ProcessData.hex2AsciiStr(ProcessData.byte2hex(sendingData));
                     if (pLogEstacion == 1)
                     {
                         GrabarLog("Se Envía Consulta de tarjeta al dispositivo Pinpad");
-                        GrabarLog(sendingDataBitConverter);
+                        GrabarLog(sendingDataText);
                     }
                     if (Conexion.Connectar(pPinpadIP, pPuertoPP, sendingData, pTimeoutPinpad))
                     {
@@ -1269,11 +1269,11 @@ namespace RenraLia
 
                     order[22] = CajaPinpad.ProcessData.padright(CifradoTrama.getHash(), 32, ' ');
                     byte[] sendingData = ProcessData.getFinalData(order);
-                    var sendingDataBitConverter = ProcessData.hex2AsciiStr(ProcessData.byte2hex(sendingData));
+                    var sendingDataText = ProcessData.hex2AsciiStr(ProcessData.byte2hex(sendingData));
                     if (pLogEstacion == 1)
                     {
                         GrabarLog("Se Envía Información para Autorización al dispositivo Pinpad");
-                        GrabarLog(sendingDataBitConverter);
+                        GrabarLog(sendingDataText);
                     }
                     if (Conexion.Connectar(pPinpadIP, pPuertoPP, sendingData, pTimeoutPinpad))
                     {
@@ -1758,11 +1758,11 @@ namespace RenraLia
 
                         byte[] sendingData;
                         sendingData = ProcessData.getFinalData(order);
-                        var sendingDataBitConverter = ProcessData.hex2AsciiStr(ProcessData.byte2hex(sendingData));
+                        var sendingDataText = ProcessData.hex2AsciiStr(ProcessData.byte2hex(sendingData));
                         if (pLogEstacion == 1)
                         {
                             GrabarLog("Se Envía Proceso de Control al dispositivo Pinpad");
-                            GrabarLog(sendingDataBitConverter);
+                            GrabarLog(sendingDataText);
                         }
                         if (Conexion.Connectar(pPinpadIP, pPuertoPP, sendingData, pTimeoutPinpad))
                         {

@@ -40,7 +40,7 @@ namespace ServiciosRG
         public static ServiceHost Iniciar(string Direccion, string Archivo)
         {
             ServiceHost Host = new ServiceHost(new Servicio(Archivo));
-            Host.AddServiceEndpoint(typeof(IServiciosRG), new BasicHttpBinding { MaxReceivedMessageSize = 2147483647 }, Direccion);
+            Host.AddServiceEndpoint(typeof(IServiciosRG), new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, Direccion);
             Host.Open();
             return Host;
         }
